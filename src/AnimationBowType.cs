@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum AnimationBowType
+{
+    HandRaise,
+    ThumbsUp,
+    WavingTwoHands,
+    Charge
+
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum AnimationMode
+{
+	NoAnimation,
+	Idle,
+	RegularMove
+}

@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum AnimationPlaying
+{
+    Idle,
+    Clothing,
+    PreDance,
+    Dance,
+    Bow
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum ConstraintAxis
+{
+	X,
+	Y,
+	Z
+}

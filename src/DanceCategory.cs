@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum DanceCategory
+{
+    MusicVideo,
+    Energetic,
+    HipHop,
+    Generic
+
+}

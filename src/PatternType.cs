@@ -1,0 +1,8 @@
+[System.Serializable]
+public enum PatternType
+{
+    ClassicDiamond,
+    FrontLine,
+    FrontLineStaggered,
+    Square
+}

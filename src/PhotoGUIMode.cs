@@ -1,0 +1,10 @@
+[System.Serializable]
+public enum PhotoGUIMode
+{
+    None,
+    SelectingPhoto,
+    SelectPhoto,
+    CropPhoto,
+    Snapshot
+
+}

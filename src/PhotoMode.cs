@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum PhotoMode
+{
+    None,
+    SelectPhoto,
+    PhotoSelected,
+    Snapshot
+
+}

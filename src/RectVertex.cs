@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum RectVertex
+{
+    TopLeft,
+    TopRight,
+    BottomRight,
+    BottomLeft
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+[System.Serializable]
+public enum SceneMode
+{
+    PreDance,
+    Dance,
+    Bow,
+    FadeOut
+}

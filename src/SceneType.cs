@@ -1,0 +1,10 @@
+[System.Serializable]
+public enum SceneType
+{
+    GenDressingRoom,
+	GenCircleSet,
+    CitySkyline,
+	HotLips,
+	ColorBox,
+	Graffiti
+}

@@ -1,0 +1,10 @@
+[System.Serializable]
+public enum ToolbarOptionButton
+{
+    Back,
+    Sound,
+    Information,
+    AppHelp,
+    Forward
+
+}

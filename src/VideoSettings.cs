@@ -1,0 +1,6 @@
+[System.Serializable]
+public enum VideoSettings
+{
+    Shadows,
+    Reflections,
+}
