@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class PhotoshopGUI : MonoBehaviour
 {
-	public ak main;
+	public MainController main;
 	
 	//New Photoshop Functionality
 	public PhotoGUIMode GUIMode = PhotoGUIMode.None;
@@ -230,6 +230,7 @@ public class PhotoshopGUI : MonoBehaviour
 	//Initialise
 	public void Init()
 	{
+		Image = imageStub;
 		if(bInitialised)
 			return;
 		

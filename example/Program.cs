@@ -1,0 +1,77 @@
+// The start: does the engine's part (scenes, frames, input) and runs the game's own code. See README.
+using System;
+using System.Globalization;
+using System.Linq;
+using iGUI;
+using UnityEngine;
+
+public static class Program {
+	public static void Main (string[] args) {
+		Open(args.Length > 0 ? args[0] : "DressingRoom");
+		string line;
+		while ((line = Console.ReadLine()) != null && Command(line)) {}
+	}
+
+	// Registers the scenes' builders and loads the first scene, as the player does on launch.
+	public static void Open (string scene) {
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Host.Reset();
+		Screen.SetResolution(1024, 768, true);
+		Host.RegisterScene("DressingRoom", DressingRoomScene.Build);
+		foreach (SceneType type in Enum.GetValues(typeof(SceneType)))
+			if (type != SceneType.GenDressingRoom) Host.RegisterScene(type.ToString(), StageScene.Build);
+		Host.RegisterScene("TestHarnessPC", TestHarnessScene.Build);
+		Host.LoadScene(scene);
+		Host.Frame();
+	}
+
+	static Vector2 Point (string[] w, int i) { return new Vector2(float.Parse(w[i]), float.Parse(w[i + 1])); }
+
+	// Runs one typed command; false on quit.
+	public static bool Command (string line) {
+		string[] w = line.Trim().Split(' ');
+		Console.WriteLine("> " + line.Trim());
+		switch (w[0]) {
+		case "quit": return false;
+		case "wait": Host.Wait(float.Parse(w[1])); return true;
+		case "click": {
+			iGUIElement element = Element(w[1]);
+			bool clicked = element is iGUICheckboxGroup group && w.Length > 2 ? group.Click(int.Parse(w[2])) : element != null && element.Click();
+			if (element != null && !clicked) Console.WriteLine("Host: " + w[1] + " is not shown");
+			break;
+		}
+		case "type":
+			if (Element(w[1]) is iGUITextfield field) field.Type(string.Join(" ", w.Skip(2)));
+			else if (Element(w[1]) is iGUITextarea area) area.Type(string.Join(" ", w.Skip(2)));
+			break;
+		case "tap":
+			Host.guiClick = new Vector2(Point(w, 1).x, Screen.height - Point(w, 1).y);
+			Host.Send("OnTap", Point(w, 1));
+			break;
+		case "doubletap": Host.Send("OnDoubleTap", Point(w, 1)); break;
+		case "drag": {
+			Vector2 from = Point(w, 1), to = Point(w, 3), at = from;
+			Host.Send("OnDragBegin", from, from);
+			for (int i = 1; i <= 5; i++) {
+				Vector2 next = Vector2.Lerp(from, to, i / 5f);
+				Host.Send("OnDragMove", next, next - at);
+				at = next;
+				Host.Frame();
+			}
+			Host.Send("OnDragEnd", to);
+			break;
+		}
+		case "drag2": Host.Send("OnTwoFingerDragMove", Point(w, 1), Point(w, 3)); break;
+		case "pinch": Host.Send("OnPinchMove", Point(w, 1), Point(w, 3), float.Parse(w[5])); break;
+		default: Console.WriteLine("Host: unknown command " + w[0]); return true;
+		}
+		Host.Wait(0.2f);
+		return true;
+	}
+
+	static iGUIElement Element (string name) {
+		iGUIElement element = UnityEngine.Object.FindObjectsOfType<iGUIElement>().FirstOrDefault(e => e.name == name);
+		if (element == null) Console.WriteLine("Host: no element " + name);
+		return element;
+	}
+}
