@@ -22,7 +22,7 @@ public static class Program {
 			if (type != SceneType.GenDressingRoom) Host.RegisterScene(type.ToString(), StageScene.Build);
 		Host.RegisterScene("TestHarnessPC", TestHarnessScene.Build);
 		Host.LoadScene(scene);
-		Host.Frame();
+		Host.Wait(1);
 	}
 
 	static Vector2 Point (string[] w, int i) { return new Vector2(float.Parse(w[i]), float.Parse(w[i + 1])); }
@@ -42,7 +42,6 @@ public static class Program {
 		}
 		case "type":
 			if (Element(w[1]) is iGUITextfield field) field.Type(string.Join(" ", w.Skip(2)));
-			else if (Element(w[1]) is iGUITextarea area) area.Type(string.Join(" ", w.Skip(2)));
 			break;
 		case "tap":
 			Host.guiClick = new Vector2(Point(w, 1).x, Screen.height - Point(w, 1).y);
@@ -69,8 +68,14 @@ public static class Program {
 		return true;
 	}
 
+	static bool Shown (iGUIElement e) {
+		for (; e; e = e.container) if (!e.enabled) return false;
+		return true;
+	}
+
 	static iGUIElement Element (string name) {
-		iGUIElement element = UnityEngine.Object.FindObjectsOfType<iGUIElement>().FirstOrDefault(e => e.name == name);
+		// A name can stand in several lists (the outfits of each character type): the shown one is meant.
+		iGUIElement element = UnityEngine.Object.FindObjectsOfType<iGUIElement>().Where(e => e.name == name).OrderBy(e => !Shown(e)).FirstOrDefault();
 		if (element == null) Console.WriteLine("Host: no element " + name);
 		return element;
 	}

@@ -13,10 +13,9 @@ public class DressingRoom : MonoBehaviour {
 	private Character current;
 	private Vector3 cameraOffset;
 
-	public virtual IEnumerator  Start () {
+	public virtual void  Start () {
 		gameManager = GameManager.getInstance();
 		AudioListener.volume = gameManager.IsGameMuted() ? 0 : 1;
-		yield return null;
 		cameraMount.MountCamera(roomCamera.transform);
 		foreach (Character ch in gameManager.listSceneCharacters)
 			ch.ParentCharacter(characterPivot.PivotHide.gameObject);
@@ -52,8 +51,10 @@ public class DressingRoom : MonoBehaviour {
 	}
 	public virtual void  RemoveCharacter () {
 		List<Character> list = gameManager.listSceneCharacters;
-		if (list.Count <= 1)
+		if (list.Count <= 1) {
+			Debug.Log("RemoveCharacter: the last character stays");
 			return;
+		}
 		Character ch = current;
 		int idx = list.IndexOf(ch);
 		Debug.Log("RemoveCharacter: " + ch.name);
@@ -112,15 +113,18 @@ public class DressingRoom : MonoBehaviour {
 		current.TextureCharacterFace(tex, skinColor);
 	}
 	public virtual void  ShowShadows (bool bShow) {
+		Debug.Log("ShowShadows: " + bShow);
 		foreach (Character ch in gameManager.listSceneCharacters)
 			ch.ShowBlobShadow(bShow);
 		gameManager.characterHive.ShowShadows(bShow);
 	}
 	public virtual void  ShowReflections (bool bShow) {
+		Debug.Log("ShowReflections: " + bShow);
 		characterPivot.UseReflection = bShow;
 		characterPivot.ReMountCharacter(current.transform, characterPivot);
 	}
 	public virtual void  Mute (bool bMute) {
+		Debug.Log("Mute: " + bMute);
 		AudioListener.volume = bMute ? 0 : 1;
 		gameManager.SetGameMuted(bMute);
 	}
@@ -135,6 +139,7 @@ public class DressingRoom : MonoBehaviour {
 		Vector3 offset = new Vector3(fingerPos.x / Screen.width - 0.5f, fingerPos.y / Screen.height - 0.5f, 0) * cameraMoveRange;
 		cameraMount.DisplaceCamera(offset - cameraOffset);
 		cameraOffset = offset;
+		Debug.Log("MoveCamera: offset=" + offset);
 	}
 	public virtual void  Zoom (Vector2 fingerPos, float delta) {
 		roomCamera.fieldOfView = Mathf.Clamp(roomCamera.fieldOfView - delta * zoomFactor, 20, 80);

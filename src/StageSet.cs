@@ -153,6 +153,7 @@ public class StageSet : MonoBehaviour
 		StopDances ();
 		ReplayRecorder.StopRecording ();
 		stageGUI.ShowPlayButton (true);
+		stageGUI.btnPattern.setEnabled (true);
 	}
 
 	public virtual IEnumerator StopScene (bool bFadeSong, bool bStopRecording)

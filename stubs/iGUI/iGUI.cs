@@ -51,11 +51,7 @@ namespace iGUI {
 		protected void Fire (string evt) {
 			iGUIElement r = this;
 			while (r.container) r = r.container;
-			foreach (MonoBehaviour mb in r.GetComponents(typeof(MonoBehaviour)))
-				foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (m.Name == name + "_" + evt && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(this)
-						&& m.Invoke(mb, new object[] { this }) is IEnumerator co)
-						mb.StartCoroutine(co);
+			foreach (MonoBehaviour mb in r.GetComponents(typeof(MonoBehaviour))) Host.Call(mb, name + "_" + evt, new object[] { this }, true);
 		}
 		public bool Click () {
 			if (!usable) return false;
