@@ -41,7 +41,7 @@ public static class Program {
 			break;
 		}
 		case "type":
-			if (Element(w[1]) is iGUITextfield field) field.Type(string.Join(" ", w.Skip(2)));
+			if (Element(w[1]) is iGUITextfield field && !field.Type(string.Join(" ", w.Skip(2)))) Console.WriteLine("Host: " + w[1] + " is not shown");
 			break;
 		case "tap":
 			Host.guiClick = new Vector2(Point(w, 1).x, Screen.height - Point(w, 1).y);

@@ -116,8 +116,7 @@ public class DCMediaPlayer : MonoBehaviour {
 		
 		if(audio.isPlaying) {
 			if(fadeLength > 0) {
-				StartCoroutine(GeneralFunctions.getInstance().FadeOutSound(audio, fadeLength));
-				yield return new WaitForSeconds(fadeLength);
+				yield return StartCoroutine(GeneralFunctions.getInstance().FadeOutSound(audio, fadeLength));
 			}
 			if(audio != null) {
 				if(audio.isPlaying)

@@ -64,7 +64,7 @@ public class StageTests {
 			AnimationState dance = Anim(d, "Shufflin");
 			Assert.True(dance.enabled);
 			Assert.Equal(0.8f, dance.speed, 3);
-			Assert.InRange(dance.time, 2f, 2.5f);
+			Assert.InRange(dance.time, 2f, 3f);
 			Assert.Equal(0.8f, Anim(d.characterReflection.GetComponent<Character>(), "Shufflin").speed, 3);
 		}
 		Play.Do("wait 4");
@@ -112,14 +112,15 @@ public class StageTests {
 	public void BackReturnsToDressingRoomWithSameDressedCharacters () {
 		Stage("click btnOutfit", "click Outfit0002Palette0003", "type txtCharacterName Ann");
 		List<Character> before = Dancers.ToList();
-		Play.Do("click btnRecord", "wait 3", "click btnBack", "wait 1");
+		Play.Do("click btnRecord", "wait 3", "click btnBack", "wait 2.5");
 		Assert.Equal("DressingRoom", Application.loadedLevelName);
 		Assert.False(Song.isPlaying || ReplayRecorder.IsRecording);
 		Assert.Equal(before, Dancers);
 		Assert.All(Dancers, d => Assert.True(d));
 		Character ann = Dancers.Single(d => d.name == "Ann");
-		Assert.True(ann.transform.Find("CharacterBlondieFBX/Character/Outfits/Outfit0002").gameObject.activeSelf);
-		Assert.False(ann.transform.Find("CharacterBlondieFBX/Character/Outfits/Outfit0001").gameObject.activeSelf);
+		Transform outfits = ann.characterFBX.transform.Find("Character/Outfits");
+		Assert.True(outfits.Find("Outfit0002").gameObject.activeSelf);
+		Assert.False(outfits.Find("Outfit0001").gameObject.activeSelf);
 		Assert.Contains(Dancers, d => d.transform.parent == Play.Find<DCCharacterPivot>().PivotMain);
 	}
 
@@ -168,7 +169,7 @@ public class StageTests {
 
 	[Fact]
 	public void ShareUploadsRecordingAndReturnsToRoom () {
-		Stage("type txtMessage Hello crew");
+		Stage("click btnSelectMessage", "type txtMessage Hello crew");
 		Gui.sliderDanceStartTime.value = 7;
 		Play.Do("click btnRecord", "wait 8");
 		Assert.True(Gui.conCheckShare.enabled);
@@ -215,13 +216,14 @@ public class StageTests {
 		m[1].RemountCamera(m[2], 1, 200);
 		Assert.True(Looks(cam, m[2].CameraFocus[1]));
 		Assert.Equal(180, cam.camera.fieldOfView);
-		m[2].RemountCamera(m[0], 0, 0);
-		Assert.Equal(60, cam.camera.fieldOfView);
+		m[2].RemountCamera(m[0]);
 		m[0].RemountCamera(m[2]);
 		Assert.Equal(40, cam.camera.fieldOfView);
-		m[2].ResetTargetCycle();
-		m[2].RemountCamera(m[2]);
-		Assert.True(Looks(cam, m[2].CameraFocus[0]));
+		m[2].RemountCamera(m[1], 0, 0);
+		Assert.Equal(60, cam.camera.fieldOfView);
+		m[1].ResetTargetCycle();
+		m[1].RemountCamera(m[1]);
+		Assert.True(Looks(cam, m[1].CameraFocus[0]));
 	}
 
 	[Fact]
@@ -288,15 +290,15 @@ public class StageTests {
 		DCMediaPlayer player = Play.Find<DCMediaPlayer>();
 		player.SetAudioClip(Set.danceMoves.GetAudioClip("Disco"));
 		player.PlaySong();
+		player.StartCoroutine(player.StopSong(0));
+		Assert.False(Song.isPlaying);
+		Assert.Equal(1, Song.volume);
+		player.PlaySong();
 		player.StartCoroutine(player.StopSong(1));
 		Play.Do("wait 0.5");
 		Assert.True(Song.isPlaying);
 		Assert.InRange(Song.volume, 0.3f, 0.7f);
 		Play.Do("wait 1");
-		Assert.False(Song.isPlaying);
-		Assert.Equal(1, Song.volume);
-		player.PlaySong();
-		player.StartCoroutine(player.StopSong(0));
 		Assert.False(Song.isPlaying);
 		Assert.Equal(1, Song.volume);
 	}

@@ -1,0 +1,259 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class PhotoTests {
+	static readonly Color32 Skin = new Color32(200, 152, 120, 255);
+	static Texture2D Tex (int w, int h, Func<int, int, Color32> f) {
+		var t = new Texture2D(w, h);
+		t.SetPixels32(Enumerable.Range(0, w * h).Select(k => f(k % w, k / w)).ToArray());
+		return t;
+	}
+	// checkerboard of skin and pixels naming their place (r = 4x, g = 5y, b = 0)
+	static Texture2D Photo (int w, int h) => Tex(w, h, (x, y) => (x + y) % 2 == 0 ? Skin : new Color32((byte)(x * 4), (byte)(y * 5), 0, 255));
+	// writes it as an uncompressed TGA (bottom row first) and names it for the picker
+	static Texture2D Pick (int w, int h) {
+		Texture2D t = Photo(w, h);
+		byte[] b = new byte[18 + w * h * 4];
+		b[2] = 2; b[12] = (byte)w; b[14] = (byte)h; b[16] = 32; b[17] = 8;
+		Color32[] p = t.GetPixels32();
+		for (int k = 0; k < p.Length; k++) { b[18 + k * 4] = p[k].b; b[19 + k * 4] = p[k].g; b[20 + k * 4] = p[k].r; b[21 + k * 4] = p[k].a; }
+		PhotoPicker.photoPath = Path.Combine(Path.GetTempPath(), "face" + Guid.NewGuid() + ".tga");
+		File.WriteAllBytes(PhotoPicker.photoPath, b);
+		return t;
+	}
+	// the photo's (x, y) of a cut's bottom-left pixel; Single: the cut is one block of the photo, right way up
+	static (int, int) Block (Texture2D t) {
+		Color32[] p = t.GetPixels32();
+		return Assert.Single(Enumerable.Range(0, p.Length).Where(k => p[k].b == 0).Select(k => (p[k].r / 4 - k % t.width, p[k].g / 5 - k / t.width)).Distinct());
+	}
+	static iGUICode_DressingRoom Room () { Play.Open(); return iGUICode_DressingRoom.getInstance(); }
+
+	[Fact]
+	public void SelectPhotoShowsThePickersPhoto () {
+		var room = Room();
+		FieldInfo count = typeof(GameManager).GetField("photoPlantCount", BindingFlags.NonPublic | BindingFlags.Instance);
+		int before = (int)count.GetValue(GameManager.getInstance());
+		Play.Do("click btnSelectPhoto");
+		Assert.Equal(PhotoMode.SelectPhoto, room.main.photoSelection.photoMode);
+		Assert.True(room.conPhotoshop.enabled && !room.conDressingRoom.enabled);
+		Assert.Equal(before + 1, (int)count.GetValue(GameManager.getInstance()));
+		Texture2D photo = Pick(64, 48);
+		Play.Do("click btnFromAlbum");
+		Assert.Equal(PhotoMode.PhotoSelected, room.main.photoSelection.photoMode);
+		Assert.True(room.imagePhoto.enabled && room.imageMask.enabled && !room.conSelectPhotoSource.enabled);
+		Assert.Equal(photo.GetPixels32(), room.imagePhoto.image.GetPixels32());
+		Assert.Equal(64f / 48, room.imagePhoto.aspectRatio, 4);
+	}
+
+	[Fact]
+	public void NoPhotoFileKeepsSelectModeAndLogsWhy () {
+		var room = Room();
+		PhotoPicker.photoPath = Path.Combine(Path.GetTempPath(), "missing.tga");
+		var log = new StringWriter();
+		TextWriter stdout = Console.Out;
+		Console.SetOut(log);
+		try { Play.Do("click btnSelectPhoto", "click btnFromCamera"); } finally { Console.SetOut(stdout); }
+		Assert.Equal(PhotoMode.SelectPhoto, room.main.photoSelection.photoMode);
+		Assert.True(!room.imagePhoto.enabled && room.conSelectPhotoSource.enabled);
+		Assert.Contains("no photo from camera", log.ToString());
+	}
+
+	[Fact]
+	public void DragAndPinchMoveAndScaleTheMaskWithinBounds () {
+		var room = Room();
+		Rect start = room.imageMask.positionAndSize;
+		Play.Do("drag 500 400 600 300");
+		Assert.Equal(start, room.imageMask.positionAndSize);
+		Pick(64, 48);
+		Play.Do("click btnSelectPhoto", "click btnFromAlbum", "drag 500 400 600 300");
+		Rect c = room.imageMask.containerRect, m = room.imageMask.positionAndSize;
+		Assert.Equal(start.x + 100 / c.width, m.x, 3);
+		Assert.Equal(start.y + 100 / c.height, m.y, 3);
+		Play.Do("drag 500 400 -9000 9000", "pinch 400 400 600 400 99999");
+		Assert.Equal(new Rect(0, 0, start.width, 1), room.imageMask.positionAndSize);
+		Play.Do("pinch 400 400 600 400 -99999");
+		Assert.Equal(0.05f, room.imageMask.positionAndSize.height, 4);
+	}
+
+	[Fact]
+	public void AcceptPutsTheCutFaceOnTheCharacterAndItsReflection () {
+		var room = Room();
+		Character ch = room.main.dressingRoomCode.GetCurrentSceneCharacter();
+		ch.imagePhotoBlend.imageAlphaMask.SetPixels32(Enumerable.Repeat(new Color32(0, 0, 0, 255), 64 * 64).ToArray());
+		Pick(64, 48);
+		Play.Do("click btnSelectPhoto", "click btnFromAlbum", "click btnAccept", "wait 1");
+		PhotoSelection sel = room.main.photoSelection;
+		Texture2D face = sel.GetSnapshotTexture();
+		Rect m = room.imageMask.getAbsoluteRect(), p = room.imagePhoto.getAbsoluteRect();
+		var (x, y) = Block(face);
+		Assert.InRange(x - (m.x - p.x) * 64 / p.width, -1, 1);
+		Assert.InRange(y - (p.yMax - m.yMax) * 48 / p.height, -1, 1);
+		Assert.Equal(Skin, sel.modalColor);
+		Assert.Equal(PhotoMode.None, sel.photoMode);
+		Assert.True(!room.conPhotoshop.enabled && room.conDressingRoom.enabled);
+		foreach (Character c in new[] { ch, ch.characterReflection.GetComponent<Character>() }) {
+			Assert.True(c.GetHeadPhotoTransform().gameObject.activeSelf && !c.GetHeadOriginalTransform().gameObject.activeSelf);
+			Material[] head = c.GetHeadPhotoTransform().renderer.materials;
+			Assert.Equal(face.GetPixels32(), ((Texture2D)head[0].mainTexture).GetPixels32());
+			Assert.Equal(Skin, (Color32)head[1].color);
+			Assert.Null(head[1].mainTexture);
+			Assert.Equal(Skin, (Color32)c.characterFBX.transform.Find("Character/Base/Body").renderer.materials[0].color);
+		}
+		Texture2D button = ch.GetButtonImage();
+		Assert.Equal((64, 64), (button.width, button.height));
+		foreach (int k in new[] { 0, 32, 63 }) {
+			Color32 a = (Color32)button.GetPixel(k, k), b = (Color32)face.GetPixel(k * face.width / 64, k * face.height / 64);
+			Assert.Equal((b.r, b.g, b.b), (a.r, a.g, a.b));
+		}
+	}
+
+	[Fact]
+	public void CancelGoesBackWithTheCharacterUnchanged () {
+		var room = Room();
+		Character ch = room.main.dressingRoomCode.GetCurrentSceneCharacter();
+		Material body = ch.characterFBX.transform.Find("Character/Base/Body").renderer.materials[0];
+		Color color = body.color;
+		Pick(64, 48);
+		Play.Do("click btnSelectPhoto", "click btnFromAlbum", "click btnCancelPhotoshop", "wait 1");
+		Assert.Equal(PhotoMode.None, room.main.photoSelection.photoMode);
+		Assert.True(!room.conPhotoshop.enabled && room.conDressingRoom.enabled);
+		Assert.Same(ch.imageButtonDefault, ch.GetButtonImage());
+		Assert.True(!ch.GetHeadPhotoTransform().gameObject.activeSelf && ch.GetHeadOriginalTransform().gameObject.activeSelf);
+		Assert.Equal(color, body.color);
+	}
+
+	class PhotoHost : MonoBehaviour {
+		public PhotoshopGUI gui;
+		void OnGUI () { gui.OnGUIPhotoshop(); }
+	}
+	// the crop tool on a 48x48 photo: shown at (128, 0, 768, 768), 16 screen pixels a photo pixel
+	static PhotoshopGUI Tool () {
+		Play.Open();
+		var go = new GameObject("Photoshop");
+		PhotoshopGUI g = go.AddComponent<PhotoshopGUI>();
+		g.optionsToolbar = go.AddComponent<OptionsToolbarGUI>();
+		g.scaleGUI = go.AddComponent<ScalingGUI>();
+		g.generalFunctions = GeneralFunctions.getInstance();
+		g.imageStub = Photo(48, 48);
+		g.maxZoomScale = 2;
+		g.faceRectMinWidth = g.faceRectMinHeight = 100;
+		g.faceRectMaxWidth = g.faceRectMaxHeight = 300;
+		g.faceHandleWidth = 20;
+		g.faceHandleWidthTolerance = 40;
+		g.histBuckets = 16; g.histColorDepth = 256; g.histApplyFilter = true;
+		go.AddComponent<PhotoHost>().gui = g;
+		Host.Frame();
+		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
+		g.SetPhotoGUIMode(PhotoGUIMode.CropPhoto);
+		Host.Frame();
+		return g;
+	}
+	static Vector2 Max (Rect r) => new Vector2(r.xMax, r.yMax);
+	static Vector2 S (Vector2 gui) => new Vector2(gui.x, 768 - gui.y);
+	static void Sound (PhotoshopGUI g) { g.OnTap(S(new Vector2(96, 32))); Host.Frame(); }
+	// a one-step drag in GUI coordinates
+	static void Drag (PhotoshopGUI g, Vector2 at, float dx, float dy) {
+		g.OnDragBegin(S(at), S(at));
+		g.OnDragMove(S(at + new Vector2(dx, dy)), new Vector2(dx, -dy));
+		g.OnDragEnd(S(at + new Vector2(dx, dy)));
+		Host.Frame();
+	}
+	static Rect ImageRect (PhotoshopGUI g) => (Rect)typeof(PhotoshopGUI).GetField("ImageRect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g);
+
+	[Fact]
+	public void PhotoshopCutsTheFaceRectFromImageStub () {
+		PhotoshopGUI g = Tool();
+		Sound(g);
+		Assert.Equal(DrawMode.Face, g.drawMode);
+		Rect r = g.faceRect;
+		Drag(g, r.center, 20, 20);
+		Drag(g, Max(g.faceRect), -50, -50);
+		Assert.Equal(new Rect(r.x + 20, r.y + 20, r.width - 50, r.height - 50), g.faceRect);
+		Host.guiClick = g.tickRect.center;
+		Host.Frame();
+		Assert.Equal(PhotoGUIMode.Snapshot, g.GUIMode);
+		Rect f = g.faceRect;
+		Texture2D cut = g.GetImageSnapshot();
+		Assert.Equal(((int)(f.x - 128) / 16, (int)(768 - f.yMax) / 16), Block(cut));
+		Assert.Equal(((int)f.width / 16, (int)f.height / 16), (cut.width, cut.height));
+		Assert.Equal(Skin, g.GetModalColor());
+		Host.guiClick = new Vector2(512, 668);
+		Host.Frame();
+		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
+		g.SetPhotoGUIMode(PhotoGUIMode.CropPhoto);
+		Host.Frame();
+		g.OnTap(S(new Vector2(32, 32)));
+		Host.Frame();
+		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
+	}
+
+	[Fact]
+	public void PhotoshopZoomsWithinMaxAndDragsThePhoto () {
+		PhotoshopGUI g = Tool();
+		Vector2 mid = new Vector2(512, 384);
+		g.OnDoubleTap(S(mid));
+		g.OnPinchMove(S(mid - new Vector2(100, 0)), S(mid + new Vector2(100, 0)), 9999);
+		Host.Frame();
+		Assert.Equal(2f, g.zoomScale);
+		Assert.Equal(new Rect(-256, -384, 1536, 1536), ImageRect(g));
+		Drag(g, mid, 100, 0);
+		Assert.Equal(-156, ImageRect(g).x);
+		Drag(g, mid, 9999, 0);
+		Assert.Equal(0, ImageRect(g).x);
+		Drag(g, mid, -100, 0);
+		Assert.Equal(-100, ImageRect(g).x);
+		g.OnDoubleTap(S(mid));
+		Host.Frame();
+		Assert.Equal(new Rect(128, 0, 768, 768), ImageRect(g));
+	}
+
+	[Fact]
+	public void FaceRectIsKeptInsideTheImageAndItsSizeBounds () {
+		PhotoshopGUI g = Tool();
+		Sound(g);
+		Drag(g, g.faceRect.center, -9999, -9999);
+		Assert.Equal(new Vector2(128, 0), g.faceRect.position);
+		Drag(g, Max(g.faceRect), -9999, -9999);
+		Assert.Equal(new Vector2(100, 100), g.faceRect.size);
+		Drag(g, Max(g.faceRect), 9999, 9999);
+		Assert.Equal(new Rect(128, 0, 768, 768), g.faceRect);
+		Sound(g);
+		g.OnDoubleTap(S(new Vector2(512, 384)));
+		Sound(g);
+		Drag(g, g.faceRect.center, 9999, 9999);
+		Assert.Equal(new Vector2(1024, 768), Max(g.faceRect));
+	}
+
+	[Fact]
+	public void ModalColorSkipsEdgeBucketsOnlyWithTheFilter () {
+		var t = Tex(4, 1, (x, y) => x < 3 ? new Color32(255, 255, 255, 255) : new Color32(200, 150, 120, 255));
+		var gf = new GameObject().AddComponent<GeneralFunctions>();
+		Assert.Equal(Skin, gf.GetModalColor(t, 16, 256, true));
+		Assert.Equal(new Color32(248, 248, 248, 255), gf.GetModalColor(t, 16, 256, false));
+	}
+
+	[Fact]
+	public void ImageBlendMixesLayersByAlphaMasksAndMarksSelection () {
+		var b = new ImageBlend {
+			Layers = new() { Tex(2, 2, (x, y) => new Color32(200, 0, 0, 255)), Tex(4, 4, (x, y) => new Color32(255, 255, 255, (byte)(x < 2 ? 51 : 0))) },
+			imageAlphaMask = Tex(1, 1, (x, y) => new Color32(0, 0, 0, 77)),
+			LayerSelected = Tex(1, 1, (x, y) => new Color32(0, 0, 255, 255)) };
+		Texture2D n = b.getImageNormal();
+		Assert.Equal(new[] { new Color32(211, 51, 51, 77), new Color32(200, 0, 0, 77) }, n.GetPixels32().Take(2));
+		Assert.Equal(new Color32(0, 0, 255, 77), (Color32)b.getImageSelected().GetPixel(1, 1));
+		b.InsertLayer(Tex(2, 2, (x, y) => new Color32(10, 10, 10, 255)), 0);
+		Assert.Equal(new Color32(10, 10, 10, 77), (Color32)b.getImageNormal().GetPixel(1, 1));
+	}
+
+	[Fact]
+	public void TextureScalePointTakesTheNearestPixelEachWay () {
+		Texture2D t = Tex(3, 2, (x, y) => new Color32((byte)(x * 10 + y), 0, 0, 255));
+		TextureScale.Point(t, 2, 3);
+		Assert.Equal((2, 3), (t.width, t.height));
+		Assert.Equal(new byte[] { 0, 10, 0, 10, 1, 11 }, t.GetPixels32().Select(c => c.r));
+	}
+}

@@ -1,0 +1,54 @@
+using System;
+using Object = UnityEngine.Object;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests {
+	[Fact]
+	public void TheStartRunsTypedCommandsAndEndsCleanly () {
+		TextReader input = Console.In;
+		TextWriter output = Console.Out;
+		StringWriter printed = new StringWriter();
+		try {
+			Console.SetIn(new StringReader("click btnAddCharacter\nclick btnMale\nwait 1\nquit\nclick btnAddCharacter\n"));
+			Console.SetOut(printed);
+			Program.Main(new string[0]);
+		} finally {
+			Console.SetIn(input);
+			Console.SetOut(output);
+		}
+		string log = printed.ToString();
+		Assert.Contains("AddNewCharacter", log);
+		Assert.Contains("CharacterTypeChange", log);
+		Assert.DoesNotContain("Error:", log);
+		Assert.EndsWith("> quit", log.Trim());
+	}
+
+	[Fact]
+	public void TheHarnessMountsTheCharacterAndTheCameraThenDismounts () {
+		Play.Open("TestHarnessPC");
+		TestHarnessPC harness = Play.Find<TestHarnessPC>();
+		Transform head = harness.characterGameObject.GetComponent<Character>().GetHeadBoneTransform();
+		Assert.Equal("PivotGroundZero", harness.characterGameObject.transform.parent.name);
+		Transform camera = harness.cameraGameObject.transform;
+		Assert.Equal("Mount", camera.parent.name);
+		Assert.True(Vector3.Dot(camera.forward, (head.position - camera.position).normalized) > 0.9999f);
+		Host.Wait(4.5f);
+		Assert.Null(harness.characterGameObject.transform.parent);
+	}
+
+	[Fact]
+	public void TheHiveHoldsIndependentClonesOfTheSeeds () {
+		Play.Open();
+		CharacterHive hive = Play.Find<CharacterHive>();
+		Character seed = hive.CharacterBlondieSeed.GetComponent<Character>();
+		Character[] clones = Object.FindObjectsOfType<Character>().Where(c => c.characterType == CharacterType.CharacterBlondie && !c.IsReflection).ToArray();
+		Assert.Equal(hive.poolLimits, clones.Length);
+		Assert.Equal(clones.Length, clones.Select(c => c.characterFBX).Distinct().Count());
+		Assert.All(clones, c => Assert.Equal("Sub_" + c.name, c.characterFBX.name));
+		Assert.All(clones, c => Assert.True(c.characterFBX.transform.parent == c.transform && !c.IsNullCharacterReflection()));
+		Assert.Equal("CharacterBlondieFBX", seed.characterFBX.name);
+	}
+}
