@@ -41,7 +41,7 @@ public class CharacterPool : object {
 
     public virtual void Push(Character ch) {
         if (RuntimeServices.EqualityOperator(listCharacters, null)) listCharacters = new List<GameObject>();
-        if (ch == null || listCharacters.Count > maxCharacters) return;
+        if (ch == null || listCharacters.Count >= maxCharacters) return;
         if (ch.gameObject == null) return;
         listCharacters.Add(ch.gameObject);
     }
