@@ -21,7 +21,7 @@ public class PhotoTests {
 		b[2] = 2; b[12] = (byte)w; b[14] = (byte)h; b[16] = 32; b[17] = 8;
 		Color32[] p = t.GetPixels32();
 		for (int k = 0; k < p.Length; k++) { b[18 + k * 4] = p[k].b; b[19 + k * 4] = p[k].g; b[20 + k * 4] = p[k].r; b[21 + k * 4] = p[k].a; }
-		PhotoPicker.photoPath = Path.Combine(Path.GetTempPath(), "face" + Guid.NewGuid() + ".tga");
+		PhotoPicker.photoPath = Path.Combine(Path.GetTempPath(), $"face{Environment.ProcessId}_{w}x{h}.tga");
 		File.WriteAllBytes(PhotoPicker.photoPath, b);
 		return t;
 	}
@@ -59,7 +59,7 @@ public class PhotoTests {
 		try { Play.Do("click btnSelectPhoto", "click btnFromCamera"); } finally { Console.SetOut(stdout); }
 		Assert.Equal(PhotoMode.SelectPhoto, room.main.photoSelection.photoMode);
 		Assert.True(!room.imagePhoto.enabled && room.conSelectPhotoSource.enabled);
-		Assert.Contains("no photo from camera", log.ToString());
+		Assert.Contains("missing file", log.ToString());
 	}
 
 	[Fact]
