@@ -9,11 +9,6 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute {}
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute {}
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent (Type t) {} }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu (string s) {} }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute {}
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	public class Object {
 		string objectName = "";
@@ -27,7 +22,6 @@ namespace UnityEngine {
 		public static implicit operator bool (Object o) { return o != null; }
 		public override bool Equals (object o) { return o is Object ob ? this == ob : o == null && destroyed; }
 		public override int GetHashCode () { return RuntimeHelpers.GetHashCode(this); }
-		public int GetInstanceID () { return RuntimeHelpers.GetHashCode(this); }
 		public override string ToString () { return name + " (" + GetType().FullName + ")"; }
 		public static Object Instantiate (Object original) { return Cloner.Clone(original); }
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
@@ -41,9 +35,6 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad (Object o) {
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.kept = true;
-		}
-		public static Object FindObjectOfType (Type type) {
-			return Host.Components().FirstOrDefault(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
 		}
 		public static T[] FindObjectsOfType<T> () where T : Object { return Host.Components().Where(c => c.owner.activeInHierarchy).OfType<T>().ToArray(); }
 		internal Object ShallowCopy () { return (Object)MemberwiseClone(); }
@@ -93,7 +84,6 @@ namespace UnityEngine {
 			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, type, inactive, found);
 		}
 		public T[] GetComponentsInChildren<T> () where T : Component { return GetComponentsInChildren(typeof(T)).Cast<T>().ToArray(); }
-		public Component GetComponentInChildren (Type type) { return GetComponentsInChildren(type).FirstOrDefault(); }
 		public static GameObject Find (string path) {
 			bool rooted = path.StartsWith("/");
 			string[] parts = path.Trim('/').Split('/');
@@ -105,16 +95,6 @@ namespace UnityEngine {
 				if (i < 0 && (!rooted || t == null)) return go;
 			}
 			return null;
-		}
-		public void SendMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour mb) Host.Call(mb, method, value == null ? new object[0] : new[] { value }, true);
-		}
-		public void SendMessage (string method, SendMessageOptions options) { SendMessage(method, null, options); }
-		public void BroadcastMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			if (!activeInHierarchy) return;
-			SendMessage(method, value, options);
-			foreach (Transform child in transform.children.ToArray()) child.gameObject.BroadcastMessage(method, value, options);
 		}
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -138,9 +118,6 @@ namespace UnityEngine {
 		public Component[] GetComponentsInChildren (Type type) { return owner.GetComponentsInChildren(type); }
 		public Component[] GetComponentsInChildren (Type type, bool includeInactive) { return owner.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T> () where T : Component { return owner.GetComponentsInChildren<T>(); }
-		public Component GetComponentInChildren (Type type) { return owner.GetComponentInChildren(type); }
-		public void SendMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(method, value, options); }
-		public void BroadcastMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(method, value, options); }
 		public Animation animation { get { return owner.animation; } }
 		public Renderer renderer { get { return owner.renderer; } }
 		public AudioSource audio { get { return owner.audio; } }
@@ -165,11 +142,7 @@ namespace UnityEngine {
 			return co;
 		}
 		public Coroutine StartCoroutine_Auto (IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopCoroutine (IEnumerator routine) { foreach (Coroutine co in Host.coroutines) if (co.stack.Contains(routine)) co.done = true; }
 		public void StopAllCoroutines () { foreach (Coroutine co in Host.coroutines) if (co.owner == this) co.done = true; }
-		public void Invoke (string method, float delay) { StartCoroutine(InvokeLater(method, delay)); }
-		IEnumerator InvokeLater (string method, float delay) { yield return new WaitForSeconds(delay); Host.Call(this, method, new object[0], false); }
-		public static void print (object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -195,7 +168,6 @@ namespace UnityEngine {
 			Host.Refresh(gameObject);
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int i) { return children[i]; }
 		public IEnumerator GetEnumerator () { return children.ToList().GetEnumerator(); }
 		public Transform Find (string path) {
@@ -206,7 +178,6 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild (string path) { return Find(path); }
 		Vector3 LocalToParent (Vector3 p) { return localPosition + localRotation * Vector3.Scale(localScale, p); }
 		public Vector3 TransformPoint (Vector3 p) { p = LocalToParent(p); return parentTransform == null ? p : parentTransform.TransformPoint(p); }
 		public Vector3 InverseTransformPoint (Vector3 p) {
@@ -214,8 +185,6 @@ namespace UnityEngine {
 			p = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(localScale.x == 0 ? 0 : p.x / localScale.x, localScale.y == 0 ? 0 : p.y / localScale.y, localScale.z == 0 ? 0 : p.z / localScale.z);
 		}
-		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public Vector3 position {
 			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
 			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
@@ -225,20 +194,10 @@ namespace UnityEngine {
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public void Rotate (Vector3 euler) { Rotate(euler, Space.Self); }
-		public void Rotate (Vector3 euler, Space space) {
-			if (space == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
-			else rotation = Quaternion.Euler(euler) * rotation;
-		}
-		public void Rotate (float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void Rotate (Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void LookAt (Transform target) { LookAt(target.position); }
 		public void LookAt (Vector3 target) { if (target != position) rotation = Quaternion.LookRotation(target - position); }
-		public void Translate (Vector3 v) { localPosition += localRotation * v; }
 	}
 
 	public class YieldInstruction {}
@@ -256,7 +215,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time, deltaTime;
 		public static int frameCount;
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 
 	public static class Screen {

@@ -4,17 +4,11 @@ namespace UnityEngine {
 
 	public class GUIContent {
 		public string text = "";
-		public Texture image;
-		public string tooltip = "";
 		public GUIContent () {}
-		public GUIContent (string text) { this.text = text; }
-		public GUIContent (Texture image) { this.image = image; }
-		public GUIContent (string text, Texture image) { this.text = text; this.image = image; }
 	}
 
 	public class GUIStyleState {
 		public Texture2D background;
-		public Color textColor = Color.black;
 		internal GUIStyleState Copy () => (GUIStyleState)MemberwiseClone();
 	}
 
@@ -27,25 +21,19 @@ namespace UnityEngine {
 	}
 
 	public class GUISkin : Object {
-		public Font font;
-		public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle();
+		public GUIStyle button = new GUIStyle();
 	}
 
 	public static class GUI {
 		static GUISkin current = new GUISkin { name = "GameSkin" };
 		public static GUISkin skin { get => current; set => current = value ?? new GUISkin { name = "GameSkin" }; }
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		public static Color color = Color.white;
 		public static bool enabled = true;
 		public static void Label (Rect position, string text) {}
 		public static void Label (Rect position, string text, GUIStyle style) {}
-		public static void Label (Rect position, Texture image) {}
-		public static void Label (Rect position, Texture image, GUIStyle style) {}
 		public static void DrawTexture (Rect position, Texture image) {}
 		public static bool Button (Rect position, string text) => Clicked(position);
 		public static bool Button (Rect position, string text, GUIStyle style) => Clicked(position);
-		public static bool Button (Rect position, Texture image) => Clicked(position);
-		public static bool Button (Rect position, Texture image, GUIStyle style) => Clicked(position);
 		static bool Clicked (Rect r) {
 			if (!enabled || !(Host.guiClick is Vector2 click)) return false;
 			Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.xMin, r.yMin)), b = matrix.MultiplyPoint3x4(new Vector3(r.xMax, r.yMax));

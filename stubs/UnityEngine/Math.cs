@@ -8,21 +8,12 @@ namespace UnityEngine {
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public void Set (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero => new Vector2(0, 0);
-		public static Vector2 one => new Vector2(1, 1);
 		public float magnitude => Mathf.Sqrt(x * x + y * y);
-		public float sqrMagnitude => x * x + y * y;
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public static float Distance (Vector2 a, Vector2 b) => (a - b).magnitude;
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 		public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator - (Vector2 a) => new Vector2(-a.x, -a.y);
 		public static Vector2 operator * (Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static Vector2 operator * (float d, Vector2 a) => a * d;
-		public static Vector2 operator / (Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static bool operator == (Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
-		public static bool operator != (Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector2 (Vector3 v) => new Vector2(v.x, v.y);
 		public static implicit operator Vector3 (Vector2 v) => new Vector3(v.x, v.y, 0);
 		public override bool Equals (object o) => o is Vector2 v && x == v.x && y == v.y;
@@ -34,15 +25,12 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3 (float x, float y) : this(x, y, 0) {}
-		public void Set (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
 		public static Vector3 left => new Vector3(-1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 back => new Vector3(0, 0, -1);
 		public float magnitude => Mathf.Sqrt(sqrMagnitude);
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -50,12 +38,9 @@ namespace UnityEngine {
 		public static Vector3 Cross (Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static float Distance (Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Scale (Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator - (Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator * (Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator * (float d, Vector3 a) => a * d;
 		public static Vector3 operator / (Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator == (Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
 		public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
@@ -74,13 +59,9 @@ namespace UnityEngine {
 		static Quaternion U (Num.Quaternion q) => new Quaternion(q.X, q.Y, q.Z, q.W);
 		public static Quaternion operator * (Quaternion a, Quaternion b) => U(a.N * b.N);
 		public static Vector3 operator * (Quaternion q, Vector3 v) => Vector3.U(Num.Vector3.Transform(v.N, q.N));
-		public static bool operator == (Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator != (Quaternion a, Quaternion b) => !(a == b);
-		public static float Dot (Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		public static Quaternion Inverse (Quaternion q) => U(Num.Quaternion.Inverse(q.N));
 		public static Quaternion Euler (float x, float y, float z) => U(Num.Quaternion.CreateFromYawPitchRoll(y * Mathf.Deg2Rad, x * Mathf.Deg2Rad, z * Mathf.Deg2Rad));
 		public static Quaternion Euler (Vector3 e) => Euler(e.x, e.y, e.z);
-		public static Quaternion AngleAxis (float angle, Vector3 axis) => U(Num.Quaternion.CreateFromAxisAngle(axis.normalized.N, angle * Mathf.Deg2Rad));
 		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) => U(Num.Quaternion.Normalize(Num.Quaternion.Slerp(a.N, b.N, Mathf.Clamp01(t))));
 		public static Quaternion LookRotation (Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation (Vector3 forward, Vector3 up) {
@@ -90,52 +71,28 @@ namespace UnityEngine {
 			Vector3 u = Vector3.Cross(f, r);
 			return U(Num.Quaternion.Normalize(Num.Quaternion.CreateFromRotationMatrix(new Num.Matrix4x4(r.x, r.y, r.z, 0, u.x, u.y, u.z, 0, f.x, f.y, f.z, 0, 0, 0, 0, 1))));
 		}
-		public Vector3 eulerAngles {
-			get {
-				float m12 = 2 * (y * z - w * x), ex, ey, ez;
-				if (Mathf.Abs(m12) < 0.99999f) {
-					ex = MathF.Asin(-m12);
-					ey = MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-					ez = MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-				} else {
-					ex = MathF.CopySign(MathF.PI / 2, -m12);
-					ey = MathF.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
-					ez = 0;
-				}
-				return new Vector3(Mathf.Repeat(ex * Mathf.Rad2Deg, 360), Mathf.Repeat(ey * Mathf.Rad2Deg, 360), Mathf.Repeat(ez * Mathf.Rad2Deg, 360));
-			}
-			set { this = Euler(value); }
-		}
 		public override bool Equals (object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
 		public override int GetHashCode () => (x, y, z, w).GetHashCode();
 		public override string ToString () => Mathf.F("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 
 	public static class Mathf {
-		public const float PI = MathF.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity;
+		public const float PI = MathF.PI, Deg2Rad = PI / 180;
 		internal static string F (string format, params object[] args) => string.Format(CultureInfo.InvariantCulture, format, args);
 		public static float Abs (float f) => Math.Abs(f);
 		public static int Abs (int i) => Math.Abs(i);
 		public static float Min (float a, float b) => a < b ? a : b;
 		public static int Min (int a, int b) => a < b ? a : b;
 		public static float Max (float a, float b) => a > b ? a : b;
-		public static int Max (int a, int b) => a > b ? a : b;
 		public static float Clamp (float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp (int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01 (float v) => Clamp(v, 0, 1);
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Sin (float f) => MathF.Sin(f);
 		public static float Cos (float f) => MathF.Cos(f);
-		public static float Atan2 (float y, float x) => MathF.Atan2(y, x);
 		public static float Sqrt (float f) => MathF.Sqrt(f);
-		public static float Pow (float f, float p) => MathF.Pow(f, p);
 		public static float Floor (float f) => MathF.Floor(f);
-		public static int FloorToInt (float f) => (int)MathF.Floor(f);
-		public static float Ceil (float f) => MathF.Ceiling(f);
 		public static float Round (float f) => MathF.Round(f);
 		public static int RoundToInt (float f) => (int)MathF.Round(f);
-		public static float Sign (float f) => f >= 0 ? 1 : -1;
-		public static bool Approximately (float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), 1.1e-44f);
 		public static float Repeat (float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
 		public static float PingPong (float t, float length) { t = Repeat(t, length * 2); return length - Abs(t - length); }
 		public static float SmoothStep (float from, float to, float t) { t = Clamp01(t); t = -2 * t * t * t + 3 * t * t; return to * t + from * (1 - t); }
@@ -145,8 +102,6 @@ namespace UnityEngine {
 		static System.Random generator = new System.Random();
 		static int seedValue;
 		public static int seed { get => seedValue; set { seedValue = value; generator = new System.Random(value); } }
-		public static float value => (float)generator.NextDouble();
-		public static float Range (float min, float max) => min + value * (max - min);
 		public static int Range (int min, int max) => max <= min ? min : generator.Next(min, max);
 	}
 
@@ -175,8 +130,6 @@ namespace UnityEngine {
 		public int left, right, top, bottom;
 		public RectOffset () {}
 		public RectOffset (int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-		public int horizontal => left + right;
-		public int vertical => top + bottom;
 		public override string ToString () => Mathf.F("RectOffset (l:{0} r:{1} t:{2} b:{3})", left, right, top, bottom);
 	}
 
@@ -185,19 +138,13 @@ namespace UnityEngine {
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color (float r, float g, float b) : this(r, g, b, 1) {}
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
-		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
 		public static Color blue => new Color(0, 0, 1);
 		public static Color magenta => new Color(1, 0, 1);
 		public static Color yellow => new Color(1, 0.921568632f, 0.0156862754f);
-		public static Color clear => new Color(0, 0, 0, 0);
 		public static Color Lerp (Color a, Color b, float t) { t = Mathf.Clamp01(t); return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
-		public static Color operator + (Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
 		public static Color operator - (Color a, Color b) => new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
-		public static Color operator * (Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-		public static Color operator * (Color a, float f) => new Color(a.r * f, a.g * f, a.b * f, a.a * f);
 		public static bool operator == (Color a, Color b) { Color d = a - b; return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f; }
 		public static bool operator != (Color a, Color b) => !(a == b);
 		public override bool Equals (object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
@@ -218,26 +165,15 @@ namespace UnityEngine {
 		Num.Matrix4x4 t;
 		public static Matrix4x4 identity => new Matrix4x4 { t = Num.Matrix4x4.Identity };
 		public static Matrix4x4 TRS (Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { t = Num.Matrix4x4.CreateScale(s.N) * Num.Matrix4x4.CreateFromQuaternion(new Num.Quaternion(q.x, q.y, q.z, q.w)) * Num.Matrix4x4.CreateTranslation(pos.N) };
-		public static Matrix4x4 Scale (Vector3 s) => new Matrix4x4 { t = Num.Matrix4x4.CreateScale(s.N) };
-		public static Matrix4x4 operator * (Matrix4x4 a, Matrix4x4 b) => new Matrix4x4 { t = b.t * a.t };
 		public Matrix4x4 inverse { get { Num.Matrix4x4.Invert(t, out Num.Matrix4x4 i); return new Matrix4x4 { t = i }; } }
 		public Vector3 MultiplyPoint3x4 (Vector3 p) => Vector3.U(Num.Vector3.Transform(p.N, t));
-		public Vector3 MultiplyPoint (Vector3 p) { Num.Vector4 v = Num.Vector4.Transform(p.N, t); return Vector3.U(new Num.Vector3(v.X, v.Y, v.Z) / v.W); }
-		public Vector3 MultiplyVector (Vector3 v) => Vector3.U(Num.Vector3.TransformNormal(v.N, t));
-		public float this[int row, int column] => t[column, row];
 	}
 
 	public struct Ray {
 		public Vector3 origin, direction;
 		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint (float distance) => origin + direction * distance;
 		public override string ToString () => Mathf.F("Origin: {0}, Dir: {1}", origin, direction);
 	}
 
-	public struct RaycastHit {
-		public Vector3 point, normal;
-		public float distance;
-		public Collider collider;
-		public Transform transform => collider?.transform;
-	}
+	public struct RaycastHit {}
 }

@@ -13,27 +13,23 @@ namespace UnityEngine {
 
 	public class Texture2D : Texture {
 		Color32[] pixels;
-		public TextureFormat format;
 		public Texture2D (int width, int height) : this(width, height, TextureFormat.RGBA32, true) {}
-		public Texture2D (int width, int height, TextureFormat format, bool mipmap, bool linear = false) { this.format = format; Resize(width, height); }
+		public Texture2D (int width, int height, TextureFormat format, bool mipmap, bool linear = false) { Resize(width, height); }
 		public bool Resize (int width, int height) { this.width = width; this.height = height; pixels = new Color32[width * height]; return true; }
 		int Index (int x, int y) => ((y % height + height) % height) * width + (x % width + width) % width;
 		public Color32[] GetPixels32 (int miplevel = 0) => (Color32[])pixels.Clone();
 		public void SetPixels32 (Color32[] colors, int miplevel = 0) => Array.Copy(colors, pixels, pixels.Length);
-		public Color[] GetPixels (int miplevel = 0) => GetPixels(0, 0, width, height);
 		public Color[] GetPixels (int x, int y, int blockWidth, int blockHeight, int miplevel = 0) {
 			Color[] block = new Color[blockWidth * blockHeight];
 			for (int j = 0; j < blockHeight; j++)
 				for (int i = 0; i < blockWidth; i++) block[j * blockWidth + i] = pixels[(y + j) * width + x + i];
 			return block;
 		}
-		public void SetPixels (Color[] colors, int miplevel = 0) => SetPixels(0, 0, width, height, colors);
 		public void SetPixels (int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel = 0) {
 			for (int j = 0; j < blockHeight; j++)
 				for (int i = 0; i < blockWidth; i++) pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
 		}
 		public Color GetPixel (int x, int y) => pixels[Index(x, y)];
-		public void SetPixel (int x, int y, Color color) => pixels[Index(x, y)] = color;
 		public void Apply (bool updateMipmaps = true, bool makeNoLongerReadable = false) {}
 	}
 
@@ -46,19 +42,16 @@ namespace UnityEngine {
 	}
 
 	public class Material : Object {
-		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
 		internal Renderer owner;
-		public Material (Shader shader) { this.shader = shader; }
-		public Material (Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
+		public Material (Shader shader) {}
+		public Material (Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
 	}
 
 	public class Renderer : Component {
 		Material[] shared = new Material[0];
-		public bool enabled = true;
 		public Material[] sharedMaterials { get => (Material[])shared.Clone(); set => shared = (Material[])value.Clone(); }
-		public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; } }
 		Material Own (int i) {
 			Material m = shared[i];
 			if (m != null && m.owner != this) shared[i] = m = new Material(m) { name = m.name + " (Instance)", owner = this };
@@ -68,7 +61,6 @@ namespace UnityEngine {
 			get { for (int i = 0; i < shared.Length; i++) Own(i); return sharedMaterials; }
 			set => sharedMaterials = value;
 		}
-		public Material material { get => shared.Length > 0 ? Own(0) : null; set => sharedMaterial = value; }
 	}
 	public class MeshRenderer : Renderer {}
 	public class SkinnedMeshRenderer : Renderer {}
@@ -90,7 +82,6 @@ namespace UnityEngine {
 		public bool enabled;
 		internal float fadeIn, fadeOut;
 		public float length => clip.length;
-		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
 	}
 
 	public class Animation : Behaviour, IEnumerable {
@@ -103,14 +94,11 @@ namespace UnityEngine {
 			s.clip = clip;
 			s.wrapMode = clip.wrapMode;
 		}
-		public int GetClipCount () => states.Count;
 		public IEnumerator GetEnumerator () => states.ToArray().GetEnumerator();
-		public bool isPlaying => states.Exists(s => s.enabled);
 		public bool IsPlaying (string name) => this[name]?.enabled == true;
 		static void Halt (AnimationState s) { s.enabled = false; s.time = s.weight = s.fadeIn = s.fadeOut = 0; }
 		public void Stop () => states.ForEach(Halt);
 		public void Stop (string name) { AnimationState s = this[name]; if (s != null) Halt(s); }
-		public bool Play (string name, PlayMode mode = PlayMode.StopSameLayer) => Start(name, 0, mode);
 		public void CrossFade (string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Start(name, fadeLength, mode);
 		bool Start (string name, float fade, PlayMode mode) {
 			AnimationState s = this[name];
@@ -139,19 +127,18 @@ namespace UnityEngine {
 	}
 
 	public class AudioClip : Object {
-		public int samples, channels, frequency;
+		public int samples, frequency;
 		public float length => frequency > 0 ? (float)samples / frequency : 0;
 		public static AudioClip Create (string name, int lengthSamples, int channels, int frequency, bool stream) =>
-			new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
 	}
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time;
-		public bool loop, mute;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play () { if (isPlaying) time = 0; isPlaying = clip != null; }
-		public void Pause () => isPlaying = false;
 		public void Stop () { isPlaying = false; time = 0; }
 		protected internal override void OnFrame () {
 			if (!isPlaying || !enabled) return;
@@ -167,7 +154,6 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		public Color startColor = Color.white;
-		public bool enableEmission = true;
 		public bool isPlaying { get; private set; }
 		public void Play () => isPlaying = true;
 		public void Stop () => isPlaying = false;
@@ -175,17 +161,14 @@ namespace UnityEngine {
 
 	public class ParticleEmitter : Component {
 		public float minSize = 0.1f, maxSize = 0.1f;
-		public bool emit = true, enabled = true;
 	}
 
 	public class Light : Behaviour {
 		public Color color = Color.white;
-		public float intensity = 1;
 	}
 
 	public class Camera : Behaviour {
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
-		public static Camera main => Array.Find(FindObjectsOfType<Camera>(), c => c.enabled);
+		public float fieldOfView = 60, nearClipPlane = 0.3f;
 		public float aspect => (float)Screen.width / Screen.height;
 		public Ray ScreenPointToRay (Vector3 pos) {
 			float tan = MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2);
@@ -232,8 +215,6 @@ namespace UnityEngine {
 				}
 			}
 			if (t < 0 || t > maxDistance || (ro - ClosestOnSegment(a, b, ro)).sqrMagnitude < r * r) return false;
-			Vector3 p = ray.GetPoint(t);
-			hitInfo = new RaycastHit { point = p, distance = t, normal = (p - ClosestOnSegment(a, b, p)).normalized, collider = this };
 			return true;
 		}
 		static Vector3 ClosestOnSegment (Vector3 a, Vector3 b, Vector3 p) {
