@@ -15,6 +15,11 @@ public static class CharacterRig {
 		go.transform.localPosition = pos;
 		return go;
 	}
+	public static AudioSource Sound (GameObject go, string clip, float seconds) {
+		AudioSource source = go.AddComponent<AudioSource>();
+		source.clip = AudioClip.Create(clip, (int)(11025 * seconds), 1, 11025, false);
+		return source;
+	}
 	public static Texture2D Tex (string name, int w, int h) {
 		Texture2D t = new Texture2D(w, h);
 		t.name = name;

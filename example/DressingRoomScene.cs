@@ -87,11 +87,6 @@ listBox1 ListBox container1 0 0 0.1 0.1";
 	public static void Build () {
 		KeptObjects.Ensure();
 		Texture2D Tex (string name, int w = 64, int h = 64) => CharacterRig.Tex(name, w, h);
-		AudioSource Sound (GameObject go, string clip) {
-			AudioSource s = go.AddComponent<AudioSource>();
-			s.clip = AudioClip.Create(clip, 22050, 1, 44100, false);
-			return s;
-		}
 
 		GameObject pivotObject = CharacterRig.Node("CharacterPivot", null);
 		DCCharacterPivot pivot = pivotObject.AddComponent<DCCharacterPivot>();
@@ -117,7 +112,7 @@ listBox1 ListBox container1 0 0 0.1 0.1";
 		main.dressingRoomCode.characterPivot = pivot;
 		main.dressingRoomCode.cameraMount = mount;
 		main.dressingRoomCode.roomCamera = cam.GetComponent<Camera>();
-		main.dressingRoomCode.soundCamera = Sound(mainObject, "CameraShutter");
+		main.dressingRoomCode.soundCamera = CharacterRig.Sound(mainObject, "CameraShutter", 0.5f);
 
 		GameObject rootObject = CharacterRig.Node("root1", null);
 		Dictionary<string, iGUIElement> elements = new Dictionary<string, iGUIElement> { ["root1"] = rootObject.AddComponent<iGUIRoot>() };
@@ -135,7 +130,7 @@ listBox1 ListBox container1 0 0 0.1 0.1";
 
 		code.main = main;
 		code.delayDressingRoomGUI = 0.5f;
-		code.audioClick = Sound(rootObject, "Click");
+		code.audioClick = CharacterRig.Sound(rootObject, "Click", 0.5f);
 		code.ImageMaleButton = Tex("ButtonMale");
 		code.ImageFemaleButton = Tex("ButtonFemale");
 		code.messagesDefault = new[] { "Welcome to the dressing room", "Dance in the circle", "Dance on the skyline", "Hot lips, hot moves", "Think inside the box", "Write it on the wall" };

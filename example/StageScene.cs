@@ -13,23 +13,10 @@ public static class StageScene {
 		new float[] { -1, 1, 1, 1, -1, -1, 1, -1 },
 	};
 
-	static GameObject Go (string name, Transform parent, Vector3 position) {
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.transform.localPosition = position;
-		return go;
-	}
-
-	static AudioSource Audio (GameObject go, string clip, int seconds) {
-		AudioSource source = go.AddComponent<AudioSource>();
-		source.clip = AudioClip.Create(clip, 11025 * seconds, 1, 11025, false);
-		return source;
-	}
-
 	static List<Transform> Emitters (Transform parent, string name, Type type) {
 		List<Transform> list = new List<Transform>();
 		for (int i = 1; i <= 2; i++) {
-			GameObject go = Go(name + i, parent, new Vector3(i * 4 - 6, 0, 0));
+			GameObject go = CharacterRig.Node(name + i, parent, new Vector3(i * 4 - 6, 0, 0));
 			go.AddComponent(type);
 			list.Add(go.transform);
 		}
@@ -41,31 +28,31 @@ public static class StageScene {
 		Transform stage = new GameObject("StageSet").transform;
 		StageSet set = stage.gameObject.AddComponent<StageSet>();
 
-		Transform hide = Go("PivotHide", stage, new Vector3(0, -100, 0)).transform;
+		Transform hide = CharacterRig.Node("PivotHide", stage, new Vector3(0, -100, 0)).transform;
 		hide.gameObject.SetActive(false);
 		set.patterns = new List<Transform>();
 		foreach (PatternType p in Enum.GetValues(typeof(PatternType))) {
-			Transform pattern = Go("Pattern" + p, stage, Vector3.zero).transform;
+			Transform pattern = CharacterRig.Node("Pattern" + p, stage, Vector3.zero).transform;
 			set.patterns.Add(pattern);
 			for (int i = 0; i < 4; i++) {
-				GameObject go = Go("Pivot" + (i + 1), pattern, new Vector3(spots[(int)p][2 * i], 0, spots[(int)p][2 * i + 1]));
+				GameObject go = CharacterRig.Node("Pivot" + (i + 1), pattern, new Vector3(spots[(int)p][2 * i], 0, spots[(int)p][2 * i + 1]));
 				DCCharacterPivot pivot = go.AddComponent<DCCharacterPivot>();
-				pivot.PivotMain = Go("PivotMain", go.transform, Vector3.zero).transform;
-				pivot.PivotReflection = Go("PivotReflection", go.transform, Vector3.zero).transform;
+				pivot.PivotMain = CharacterRig.Node("PivotMain", go.transform, Vector3.zero).transform;
+				pivot.PivotReflection = CharacterRig.Node("PivotReflection", go.transform, Vector3.zero).transform;
 				pivot.PivotHide = hide;
 				pivot.UseReflection = p != PatternType.Square;
 				pivot.ReflectionAxis = new Vector3(0, 1, 0);
 			}
 		}
 
-		GameObject camera = Go("Main Camera", null, new Vector3(0, 2, -8));
+		GameObject camera = CharacterRig.Node("Main Camera", null, new Vector3(0, 2, -8));
 		camera.AddComponent<Camera>();
 		set.mainCamera = camera.transform;
-		List<Transform> focus = new List<Transform> { Go("FocusCentre", stage, new Vector3(0, 1, 0)).transform, Go("FocusFront", stage, new Vector3(0, 1.5f, -2)).transform };
+		List<Transform> focus = new List<Transform> { CharacterRig.Node("FocusCentre", stage, new Vector3(0, 1, 0)).transform, CharacterRig.Node("FocusFront", stage, new Vector3(0, 1.5f, -2)).transform };
 		Vector3[] mounts = { new Vector3(0, 2, -8), new Vector3(-6, 3, -5), new Vector3(6, 1, -5) };
 		set.cameraMounts = new List<DCCameraMount>();
 		for (int i = 0; i < mounts.Length; i++) {
-			DCCameraMount mount = Go("CameraMount" + (i + 1), stage, mounts[i]).AddComponent<DCCameraMount>();
+			DCCameraMount mount = CharacterRig.Node("CameraMount" + (i + 1), stage, mounts[i]).AddComponent<DCCameraMount>();
 			mount.DCMountType = DCCameraType.Scene;
 			mount.CameraMount = mount.transform;
 			mount.CameraFocus = new List<Transform>(focus);
@@ -73,31 +60,31 @@ public static class StageScene {
 			set.cameraMounts.Add(mount);
 		}
 
-		set.danceMoves = Go("DanceMoves", stage, Vector3.zero).AddComponent<DanceMoves>();
+		set.danceMoves = CharacterRig.Node("DanceMoves", stage, Vector3.zero).AddComponent<DanceMoves>();
 		set.danceMoves.listDanceMoves = new List<DanceMove>();
 		string[] dances = { "Shufflin", "Robot", "Disco" };
 		for (int i = 0; i < dances.Length; i++)
 			set.danceMoves.listDanceMoves.Add(new DanceMove { danceName = dances[i], danceFileName = "0" + (i + 1) + dances[i], danceCategory = (DanceCategory)i,
 				danceAudio = AudioClip.Create(dances[i], 11025 * (12 + 2 * i), 2, 11025, false) });
 
-		Go("Directional Light", stage, new Vector3(0, 10, -5)).AddComponent<Light>();
-		GameObject snow = Go("Snow", stage, new Vector3(0, 8, 0));
+		CharacterRig.Node("Directional Light", stage, new Vector3(0, 10, -5)).AddComponent<Light>();
+		GameObject snow = CharacterRig.Node("Snow", stage, new Vector3(0, 8, 0));
 		set.snow = snow.AddComponent<Snow>();
 		set.snow.SnowEmitters = Emitters(snow.transform, "SnowEmitter", typeof(ParticleSystem));
-		GameObject smoke = Go("Smoke", stage, Vector3.zero);
+		GameObject smoke = CharacterRig.Node("Smoke", stage, Vector3.zero);
 		set.smoke = smoke.AddComponent<Smoke>();
 		set.smoke.SmokeEmitters = Emitters(smoke.transform, "SmokeEmitter", typeof(ParticleEmitter));
-		GameObject fireworks = Go("Fireworks", stage, new Vector3(0, 6, 4));
+		GameObject fireworks = CharacterRig.Node("Fireworks", stage, new Vector3(0, 6, 4));
 		set.fireworks = fireworks.AddComponent<Fireworks>();
 		set.fireworks.FireworkEmitters = Emitters(fireworks.transform, "FireworkEmitter", typeof(ParticleSystem));
-		GameObject fireworkAudio = Go("FireworkAudio", fireworks.transform, Vector3.zero);
-		Audio(fireworkAudio, "Fireworks", 3);
+		GameObject fireworkAudio = CharacterRig.Node("FireworkAudio", fireworks.transform, Vector3.zero);
+		CharacterRig.Sound(fireworkAudio, "Fireworks", 3);
 		set.fireworks.FireworkAudio = fireworkAudio.transform;
-		GameObject confetti = Go("Confetti", stage, Vector3.zero);
+		GameObject confetti = CharacterRig.Node("Confetti", stage, Vector3.zero);
 		set.confetti = confetti.AddComponent<Confetti>();
-		set.confetti.confettiBase = Go("ConfettiBase", confetti.transform, new Vector3(0, 7, 0)).transform;
+		set.confetti.confettiBase = CharacterRig.Node("ConfettiBase", confetti.transform, new Vector3(0, 7, 0)).transform;
 		set.confetti.confetti = Emitters(set.confetti.confettiBase, "ConfettiEmitter", typeof(ParticleSystem));
-		GameObject strobe = Go("LightStrobe", stage, new Vector3(0, 6, 0));
+		GameObject strobe = CharacterRig.Node("LightStrobe", stage, new Vector3(0, 6, 0));
 		set.lightStrobe = strobe.AddComponent<LightCycle>();
 		set.lightStrobe.lights = new List<Light>();
 		foreach (Transform t in Emitters(strobe.transform, "StrobeLight", typeof(Light)))
@@ -108,11 +95,11 @@ public static class StageScene {
 		set.lightStrobe.timeChange = 0.5f;
 		set.lightStrobe.holdOnColorForXSecs = 0.25f;
 		set.lightStrobe.enabled = false;
-		GameObject flare = Go("FireFlare", stage, new Vector3(0, 0, 3));
+		GameObject flare = CharacterRig.Node("FireFlare", stage, new Vector3(0, 0, 3));
 		set.fireFlare = flare.AddComponent<FireFlare>();
-		Audio(flare, "FireFlare", 1);
+		CharacterRig.Sound(flare, "FireFlare", 1);
 		set.fireFlare.fireFlare = flare.transform;
-		set.fireFlare.flare = Go("Flare", flare.transform, Vector3.zero).transform;
+		set.fireFlare.flare = CharacterRig.Node("Flare", flare.transform, Vector3.zero).transform;
 		set.fireFlare.flare.gameObject.AddComponent<ParticleSystem>();
 
 		GameObject root = new GameObject("root1");
@@ -120,11 +107,11 @@ public static class StageScene {
 		iGUICode_StageScene stageCode = root.AddComponent<iGUICode_StageScene>();
 		gui.root1 = stageCode.root1 = root.AddComponent<iGUIRoot>();
 		gui.stageSetObject = stageCode.stageManager = stage.gameObject;
-		gui.audioClick = Audio(root, "Click", 1);
+		gui.audioClick = CharacterRig.Sound(root, "Click", 1);
 		int n = 0;
 		foreach (FieldInfo f in typeof(iGUICode_Set0002GenerationCircleSet).GetFields())
 			if (f.FieldType.IsSubclassOf(typeof(iGUIElement)) && f.Name != "root1") {
-				iGUIElement e = (iGUIElement)Go(f.Name, root.transform, Vector3.zero).AddComponent(f.FieldType);
+				iGUIElement e = (iGUIElement)CharacterRig.Node(f.Name, root.transform, Vector3.zero).AddComponent(f.FieldType);
 				e.positionAndSize = new Rect(n % 8 / 7f, n++ / 8 * 0.1f, 0.1f, 0.08f);
 				f.SetValue(gui, e);
 			}
