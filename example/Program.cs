@@ -21,6 +21,7 @@ public static class Program {
 		foreach (SceneType type in Enum.GetValues(typeof(SceneType)))
 			if (type != SceneType.GenDressingRoom) Host.RegisterScene(type.ToString(), StageScene.Build);
 		Host.RegisterScene("TestHarnessPC", TestHarnessScene.Build);
+		Host.RegisterScene("SplashScreen", SplashScreenScene.Build);
 		Host.LoadScene(scene);
 		Host.Wait(1);
 	}
@@ -42,6 +43,9 @@ public static class Program {
 		}
 		case "type":
 			if (Element(w[1]) is iGUITextfield field && !field.Type(string.Join(" ", w.Skip(2)))) Console.WriteLine("Host: " + w[1] + " is not shown");
+			break;
+		case "slide":
+			if (Element(w[1]) is iGUIFloatHorizontalSlider slider && !slider.Slide(float.Parse(w[2]))) Console.WriteLine("Host: " + w[1] + " is not shown");
 			break;
 		case "tap":
 			Host.guiClick = new Vector2(Point(w, 1).x, Screen.height - Point(w, 1).y);

@@ -46,8 +46,7 @@ public class StageTests {
 	public void RecordRunsPreDanceDanceBowFadeOut () {
 		Stage();
 		float uploadWidth = Gui.btnUpload.positionAndSize.width;
-		Gui.sliderDanceStartTime.value = 2;
-		Play.Do("click btnRecord", "wait 1");
+		Play.Do("slide sliderDanceStartTime 2", "click btnRecord", "wait 1");
 		Assert.Equal(SceneMode.PreDance, Set.sceneMode);
 		Assert.True(Gui.lblRecording.enabled && Gui.btnStop.enabled);
 		Assert.False(Gui.btnRecord.enabled || Gui.btnPattern.enabled || Gui.sliderDanceStartTime.enabled);
@@ -59,6 +58,7 @@ public class StageTests {
 		Assert.True(Song.isPlaying);
 		Assert.Equal("Shufflin", Song.clip.name);
 		Assert.InRange(Song.time, 2f, 3f);
+		Assert.Equal(2, GameManager.getInstance().sliderValue);
 		Assert.True(ReplayRecorder.IsRecording);
 		foreach (Character d in Dancers) {
 			AnimationState dance = Anim(d, "Shufflin");
@@ -170,8 +170,7 @@ public class StageTests {
 	[Fact]
 	public void ShareUploadsRecordingAndReturnsToRoom () {
 		Stage("click btnSelectMessage", "type txtMessage Hello crew");
-		Gui.sliderDanceStartTime.value = 7;
-		Play.Do("click btnRecord", "wait 8");
+		Play.Do("slide sliderDanceStartTime 7", "click btnRecord", "wait 8");
 		Assert.True(Gui.conCheckShare.enabled);
 		Play.Do("click btnCSShareReplay");
 		Assert.Single(ReplayRecorder.uploads);

@@ -51,4 +51,13 @@ public class StartTests {
 		Assert.All(clones, c => Assert.True(c.characterFBX.transform.parent == c.transform && !c.IsNullCharacterReflection()));
 		Assert.Equal("CharacterBlondieFBX", seed.characterFBX.name);
 	}
+
+	[Fact]
+	public void TheSplashScreenShowsItsImageWhenEnabled () {
+		Program.Open("SplashScreen");
+		iGUICode_SplashScreen splash = iGUICode_SplashScreen.getInstance();
+		Assert.False(splash.image1.enabled);
+		splash.EnableSplashScreenImage();
+		Assert.True(splash.image1.enabled);
+	}
 }

@@ -106,6 +106,13 @@ namespace iGUI {
 	public class iGUIFloatHorizontalSlider : iGUIElement {
 		public float value, min, max = 1, allowedMax = 1;
 		public GUIStyle sliderStyle = new GUIStyle(), labelStyle = new GUIStyle(), thumbStyle = new GUIStyle(), tipStyle = new GUIStyle();
+		// the thumb dragged to a value: it stops between min and allowedMax
+		public bool Slide (float to) {
+			if (!usable) return false;
+			value = Mathf.Clamp(to, min, allowedMax);
+			Fire("ValueChange");
+			return true;
+		}
 	}
 	public class iGUIColorPicker : iGUIElement {}
 	public class iGUIGauge : iGUIElement {}
