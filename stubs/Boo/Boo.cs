@@ -2,7 +2,7 @@
 using System;
 
 namespace Boo.Lang {
-	public interface ICallable { object Call (object[] args); }
+	public interface ICallable {}
 }
 
 namespace Boo.Lang.Runtime {

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute {}
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute {}
 
 	public class Object {
@@ -24,14 +23,7 @@ namespace UnityEngine {
 		public override int GetHashCode () { return RuntimeHelpers.GetHashCode(this); }
 		public override string ToString () { return name + " (" + GetType().FullName + ")"; }
 		public static Object Instantiate (Object original) { return Cloner.Clone(original); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			Object o = Cloner.Clone(original);
-			Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return o;
-		}
-		public static void Destroy (Object o) { Destroy(o, 0); }
-		public static void Destroy (Object o, float t) { if (o != null) Host.destroyQueue.Add((o, Time.time + t)); }
+		public static void Destroy (Object o) { if (o != null) Host.destroyQueue.Add((o, Time.time)); }
 		public static void DontDestroyOnLoad (Object o) {
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.kept = true;
@@ -54,7 +46,7 @@ namespace UnityEngine {
 		internal void Attach (Component c) { c.owner = this; components.Add(c); }
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { return activeFlag && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool active { get { return activeInHierarchy; } }
 		public void SetActive (bool value) {
 			if (activeFlag == value) return;
 			activeFlag = value;
@@ -102,7 +94,6 @@ namespace UnityEngine {
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 	}
 
 	public class Component : Object {
@@ -118,13 +109,11 @@ namespace UnityEngine {
 		public Component[] GetComponentsInChildren (Type type) { return owner.GetComponentsInChildren(type); }
 		public Component[] GetComponentsInChildren (Type type, bool includeInactive) { return owner.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T> () where T : Component { return owner.GetComponentsInChildren<T>(); }
-		public Animation animation { get { return owner.animation; } }
 		public Renderer renderer { get { return owner.renderer; } }
 		public AudioSource audio { get { return owner.audio; } }
 		public Camera camera { get { return owner.camera; } }
 		public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
 		public Light light { get { return owner.light; } }
-		public Collider collider { get { return owner.collider; } }
 	}
 
 	public class Behaviour : Component {
@@ -142,7 +131,6 @@ namespace UnityEngine {
 			return co;
 		}
 		public Coroutine StartCoroutine_Auto (IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopAllCoroutines () { foreach (Coroutine co in Host.coroutines) if (co.owner == this) co.done = true; }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -152,7 +140,6 @@ namespace UnityEngine {
 		public Quaternion localRotation = Quaternion.identity;
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 		internal void Adopt (Transform p) { parentTransform = p; p.children.Add(this); }
-		public void SetParent (Transform p) { SetParent(p, true); }
 		public void SetParent (Transform p, bool worldPositionStays) {
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
@@ -196,7 +183,6 @@ namespace UnityEngine {
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public void Rotate (Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void LookAt (Transform target) { LookAt(target.position); }
 		public void LookAt (Vector3 target) { if (target != position) rotation = Quaternion.LookRotation(target - position); }
 	}
 
@@ -225,11 +211,8 @@ namespace UnityEngine {
 	public static class Debug {
 		static void Write (string level, object message) { Console.WriteLine(level + ": " + message); }
 		public static void Log (object message) { Write("Log", message); }
-		public static void Log (object message, Object context) { Write("Log", message); }
 		public static void LogWarning (object message) { Write("Warning", message); }
-		public static void LogWarning (object message, Object context) { Write("Warning", message); }
 		public static void LogError (object message) { Write("Error", message); }
-		public static void LogError (object message, Object context) { Write("Error", message); }
 	}
 
 	public static class Application {
@@ -426,7 +409,7 @@ namespace UnityEngine {
 				bool stub = IsStub(t);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					if (!stub && (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serializable(f.FieldType))) continue;
+					if (!stub && (f.IsNotSerialized || f.IsInitOnly || !f.IsPublic || !Serializable(f.FieldType))) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map, stub));
 				}
 			}

@@ -28,14 +28,13 @@ namespace UnityEngine {
 		static GUISkin current = new GUISkin { name = "GameSkin" };
 		public static GUISkin skin { get => current; set => current = value ?? new GUISkin { name = "GameSkin" }; }
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		public static bool enabled = true;
 		public static void Label (Rect position, string text) {}
 		public static void Label (Rect position, string text, GUIStyle style) {}
 		public static void DrawTexture (Rect position, Texture image) {}
 		public static bool Button (Rect position, string text) => Clicked(position);
 		public static bool Button (Rect position, string text, GUIStyle style) => Clicked(position);
 		static bool Clicked (Rect r) {
-			if (!enabled || !(Host.guiClick is Vector2 click)) return false;
+			if (!(Host.guiClick is Vector2 click)) return false;
 			Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.xMin, r.yMin)), b = matrix.MultiplyPoint3x4(new Vector3(r.xMax, r.yMax));
 			if (!Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y)).Contains(click)) return false;
 			Host.guiClick = null;

@@ -42,12 +42,10 @@ namespace UnityEngine {
 		public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator * (Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator / (Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-		public static bool operator == (Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
+		public static bool operator == (Vector3 a, Vector3 b) => (a - b).sqrMagnitude < Mathf.SameSqr;
 		public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
 		internal Num.Vector3 N => new Num.Vector3(x, y, z);
 		internal static Vector3 U (Num.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
-		public override bool Equals (object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
-		public override int GetHashCode () => (x, y, z).GetHashCode();
 		public override string ToString () => Mathf.F("({0:F1}, {1:F1}, {2:F1})", x, y, z);
 	}
 
@@ -71,13 +69,12 @@ namespace UnityEngine {
 			Vector3 u = Vector3.Cross(f, r);
 			return U(Num.Quaternion.Normalize(Num.Quaternion.CreateFromRotationMatrix(new Num.Matrix4x4(r.x, r.y, r.z, 0, u.x, u.y, u.z, 0, f.x, f.y, f.z, 0, 0, 0, 0, 1))));
 		}
-		public override bool Equals (object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-		public override int GetHashCode () => (x, y, z, w).GetHashCode();
-		public override string ToString () => Mathf.F("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 
 	public static class Mathf {
 		public const float PI = MathF.PI, Deg2Rad = PI / 180;
+		// Vectors and colours whose squared difference is below this count as equal (== on Vector3 and Color).
+		internal const float SameSqr = 1e-10f;
 		internal static string F (string format, params object[] args) => string.Format(CultureInfo.InvariantCulture, format, args);
 		public static float Abs (float f) => Math.Abs(f);
 		public static int Abs (int i) => Math.Abs(i);
@@ -122,7 +119,6 @@ namespace UnityEngine {
 		public static bool operator != (Rect a, Rect b) => !(a == b);
 		public override bool Equals (object o) => o is Rect r && this == r;
 		public override int GetHashCode () => (x, y, width, height).GetHashCode();
-		public override string ToString () => Mathf.F("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 	}
 
 	[Serializable]
@@ -130,7 +126,6 @@ namespace UnityEngine {
 		public int left, right, top, bottom;
 		public RectOffset () {}
 		public RectOffset (int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-		public override string ToString () => Mathf.F("RectOffset (l:{0} r:{1} t:{2} b:{3})", left, right, top, bottom);
 	}
 
 	public struct Color {
@@ -142,14 +137,11 @@ namespace UnityEngine {
 		public static Color green => new Color(0, 1, 0);
 		public static Color blue => new Color(0, 0, 1);
 		public static Color magenta => new Color(1, 0, 1);
-		public static Color yellow => new Color(1, 0.921568632f, 0.0156862754f);
+		public static Color yellow => new Color(1, 0.92f, 0.016f, 1);
 		public static Color Lerp (Color a, Color b, float t) { t = Mathf.Clamp01(t); return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
 		public static Color operator - (Color a, Color b) => new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
-		public static bool operator == (Color a, Color b) { Color d = a - b; return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f; }
+		public static bool operator == (Color a, Color b) { Color d = a - b; return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < Mathf.SameSqr; }
 		public static bool operator != (Color a, Color b) => !(a == b);
-		public override bool Equals (object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
-		public override int GetHashCode () => (r, g, b, a).GetHashCode();
-		public override string ToString () => Mathf.F("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	public struct Color32 {
@@ -158,7 +150,6 @@ namespace UnityEngine {
 		static byte B (float f) => (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255);
 		public static implicit operator Color32 (Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
 		public static implicit operator Color (Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-		public override string ToString () => Mathf.F("RGBA({0}, {1}, {2}, {3})", r, g, b, a);
 	}
 
 	public struct Matrix4x4 {
@@ -172,7 +163,6 @@ namespace UnityEngine {
 	public struct Ray {
 		public Vector3 origin, direction;
 		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public override string ToString () => Mathf.F("Origin: {0}, Dir: {1}", origin, direction);
 	}
 
 	public struct RaycastHit {}

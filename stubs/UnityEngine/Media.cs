@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, BGRA32 = 14 }
+	public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture : Object {
 		public int width { get; protected set; }
@@ -63,9 +63,8 @@ namespace UnityEngine {
 		}
 	}
 	public class MeshRenderer : Renderer {}
-	public class SkinnedMeshRenderer : Renderer {}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public class AnimationClip : Object {
@@ -102,7 +101,7 @@ namespace UnityEngine {
 		public void CrossFade (string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Start(name, fadeLength, mode);
 		bool Start (string name, float fade, PlayMode mode) {
 			AnimationState s = this[name];
-			if (s == null) { Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
+			if (s == null) { Debug.LogWarning("Animation: no state named " + name + ", nothing played"); return false; }
 			foreach (AnimationState o in states)
 				if (o != s && o.enabled && (mode == PlayMode.StopAll || o.layer == s.layer)) {
 					o.fadeIn = 0;
@@ -135,16 +134,14 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, time;
-		public bool loop;
+		public float volume = 1, time;
 		public bool isPlaying { get; private set; }
 		public void Play () { if (isPlaying) time = 0; isPlaying = clip != null; }
 		public void Stop () { isPlaying = false; time = 0; }
 		protected internal override void OnFrame () {
 			if (!isPlaying || !enabled) return;
-			time += Time.deltaTime * pitch;
-			if (time < clip.length) return;
-			if (loop && clip.length > 0) time %= clip.length; else Stop();
+			time += Time.deltaTime;
+			if (time >= clip.length) Stop();
 		}
 	}
 
@@ -179,7 +176,6 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
-		public bool enabled = true;
 		public virtual bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
 	}
 
@@ -189,7 +185,6 @@ namespace UnityEngine {
 		public int direction = 1;
 		public override bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = default;
-			if (!enabled) return false;
 			Vector3 s = transform.lossyScale, axis = direction == 0 ? Vector3.right : direction == 1 ? Vector3.up : Vector3.forward;
 			float sx = Mathf.Abs(s.x), sy = Mathf.Abs(s.y), sz = Mathf.Abs(s.z);
 			float along = direction == 0 ? sx : direction == 1 ? sy : sz;

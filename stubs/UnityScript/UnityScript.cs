@@ -7,8 +7,6 @@ namespace UnityScript.Lang {
 	public class Array : IEnumerable {
 		List<object> items = new List<object>();
 		public int push (object o) { items.Add(o); return items.Count; }
-		public int length => items.Count;
-		public object this[int i] { get => items[i]; set => items[i] = value; }
 		public IEnumerator GetEnumerator () => items.GetEnumerator();
 	}
 	public static class UnityRuntimeServices {

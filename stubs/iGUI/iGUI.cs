@@ -13,7 +13,6 @@ namespace iGUI {
 		public RectOffset padding = new RectOffset();
 		public GUIStyle style = new GUIStyle();
 		public GUIContent label = new GUIContent();
-		public float opacity = 1;
 		public iGUIAction[] onDoubleClick = new iGUIAction[0];
 		public iGUIEventCallback clickCallback;
 
@@ -40,7 +39,7 @@ namespace iGUI {
 		public void setPosition (Vector2 v) { positionAndSize.x = v.x; positionAndSize.y = v.y; }
 		public void setPositionAndSize (Rect r) { positionAndSize = r; }
 		public void setEnabled (bool b) { enabled = b; }
-		public void setOpacity (float o) { opacity = o; }
+		public void setOpacity (float o) {}
 
 		protected bool usable {
 			get {
