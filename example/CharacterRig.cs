@@ -89,7 +89,9 @@ public static class CharacterRig {
 		ch.imageButtonDefault = Tex(name + "Button", 64, 64);
 		ch.imageButtonDefaultDeselected = Tex(name + "ButtonDeselected", 64, 64);
 		ch.imagePhotoTextureBlend = Blend(null, Tex("PhotoTexture", 128, 128), Tex("PhotoTextureMask", 128, 128));
-		ch.imagePhotoBlend = Blend(Tex("PhotoAlphaMask", 64, 64), Tex("PhotoBlank", 64, 64));
+		Texture2D mask = Tex("PhotoAlphaMask", 64, 64);
+		mask.SetPixels32(Enumerable.Repeat(new Color32(0, 0, 0, 255), 64 * 64).ToArray()); // blank and opaque: lets the photo through
+		ch.imagePhotoBlend = Blend(mask, Tex("PhotoBlank", 64, 64));
 		ch.imageFaceBlend = Blend(null, Tex("FaceButtonFrame", 64, 64));
 		ch.imageFaceBlend.LayerSelected = Tex("FaceButtonSelected", 64, 64);
 		ch.listVisibleOutfits = VisibleOutfits.Select(i => Id("Outfit", i)).ToList();

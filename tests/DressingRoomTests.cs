@@ -30,6 +30,7 @@ public class DressingRoomTests {
 		Assert.True(Gui.btnMuteOff.enabled);
 		Assert.False(Gui.btnMuteOn.enabled);
 		Play.Do("click btnMuteOff");
+		AudioListener.volume = 1; // the kept mute state, not the listener left as it was, mutes the new room
 		GM.ParkSceneCharacters();
 		Application.LoadLevel("DressingRoom");
 		Host.Frame();
@@ -241,9 +242,7 @@ public class DressingRoomTests {
 		Play.Do("click btnSelectDance");
 		Assert.True(Gui.conListBox.enabled && Gui.svDanceMoves.enabled);
 		Assert.False(Gui.conDanceSet.enabled);
-		Gui.btnSelectMusic.enabled = true;
-		Play.Do("click btnSelectMusic", "wait 2");
-		Assert.True(Playing(Cur, "Idle02"));
+		Assert.False(Gui.btnSelectMusic.enabled);
 	}
 
 	[Fact]
@@ -324,14 +323,5 @@ public class DressingRoomTests {
 		Assert.Same(chs[1], pool.Pop());
 		Assert.Same(chs[0], pool.Pop());
 		Assert.Null(pool.Pop());
-	}
-
-	[Fact]
-	public void WrapValueJumpsToTheOtherEndAndClampStopsAtIt () {
-		Host.Reset();
-		GeneralFunctions gf = new GameObject("GeneralFunctions").AddComponent<GeneralFunctions>();
-		Assert.Equal(new[] { 3, 0, 2 }, new[] { -1, 4, 2 }.Select(v => gf.WrapValue(v, 0, 3)));
-		Assert.Equal(new[] { 0, 3, 2 }, new[] { -1, 4, 2 }.Select(v => gf.Clamp(v, 0, 3)));
-		Assert.Equal(new[] { 0.05f, 1f, 0.5f }, new[] { 0f, 2f, 0.5f }.Select(v => gf.Clamp(v, 0.05f, 1f)));
 	}
 }

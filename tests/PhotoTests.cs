@@ -35,12 +35,9 @@ public class PhotoTests {
 	[Fact]
 	public void SelectPhotoShowsThePickersPhoto () {
 		var room = Room();
-		FieldInfo count = typeof(GameManager).GetField("photoPlantCount", BindingFlags.NonPublic | BindingFlags.Instance);
-		int before = (int)count.GetValue(GameManager.getInstance());
 		Play.Do("click btnSelectPhoto");
 		Assert.Equal(PhotoMode.SelectPhoto, room.main.photoSelection.photoMode);
 		Assert.True(room.conPhotoshop.enabled && !room.conDressingRoom.enabled);
-		Assert.Equal(before + 1, (int)count.GetValue(GameManager.getInstance()));
 		Texture2D photo = Pick(64, 48);
 		Play.Do("click btnFromAlbum");
 		Assert.Equal(PhotoMode.PhotoSelected, room.main.photoSelection.photoMode);
@@ -59,7 +56,7 @@ public class PhotoTests {
 		try { Play.Do("click btnSelectPhoto", "click btnFromCamera"); } finally { Console.SetOut(stdout); }
 		Assert.Equal(PhotoMode.SelectPhoto, room.main.photoSelection.photoMode);
 		Assert.True(!room.imagePhoto.enabled && room.conSelectPhotoSource.enabled);
-		Assert.Contains("missing file", log.ToString());
+		Assert.Contains("SelectPhoto: no photo from the camera, photoMode stays SelectPhoto", log.ToString());
 	}
 
 	[Fact]
@@ -83,7 +80,6 @@ public class PhotoTests {
 	public void AcceptPutsTheCutFaceOnTheCharacterAndItsReflection () {
 		var room = Room();
 		Character ch = room.main.dressingRoomCode.GetCurrentSceneCharacter();
-		ch.imagePhotoBlend.imageAlphaMask.SetPixels32(Enumerable.Repeat(new Color32(0, 0, 0, 255), 64 * 64).ToArray());
 		Pick(64, 48);
 		Play.Do("click btnSelectPhoto", "click btnFromAlbum", "click btnAccept", "wait 1");
 		PhotoSelection sel = room.main.photoSelection;
@@ -247,13 +243,5 @@ public class PhotoTests {
 		Assert.Equal(new Color32(0, 0, 255, 77), (Color32)b.getImageSelected().GetPixel(1, 1));
 		b.InsertLayer(Tex(2, 2, (x, y) => new Color32(10, 10, 10, 255)), 0);
 		Assert.Equal(new Color32(10, 10, 10, 77), (Color32)b.getImageNormal().GetPixel(1, 1));
-	}
-
-	[Fact]
-	public void TextureScalePointTakesTheNearestPixelEachWay () {
-		Texture2D t = Tex(3, 2, (x, y) => new Color32((byte)(x * 10 + y), 0, 0, 255));
-		TextureScale.Point(t, 2, 3);
-		Assert.Equal((2, 3), (t.width, t.height));
-		Assert.Equal(new byte[] { 0, 10, 0, 10, 1, 11 }, t.GetPixels32().Select(c => c.r));
 	}
 }

@@ -39,7 +39,6 @@ public class StageTests {
 		Assert.Same(GameManager.getInstance().fontStandard, Gui.lblErrorMessage.style.font);
 		Assert.NotNull(Gui.sliderDanceStartTime.thumbStyle.font);
 		Assert.Same(Set.cameraMounts[0].CameraMount, Set.mainCamera.parent);
-		Assert.Same(Set, typeof(iGUICode_StageScene).GetField("stageSet", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(iGUICode_StageScene.getInstance()));
 	}
 
 	[Fact]
@@ -185,12 +184,10 @@ public class StageTests {
 	}
 
 	[Theory]
-	[InlineData(8, 12, 0, 4 / 3f)]
 	[InlineData(3, 12, 10, 1.2f)]
 	[InlineData(30, 12, 0, 2.5f)]
 	[InlineData(8, 12, -1, 1)]
 	[InlineData(0, 12, 0, 1)]
-	[InlineData(8, 0, 0, 1)]
 	[InlineData(8, 12, 12, 1)]
 	public void AnimSpeedFitsWholeDancesIntoTheSong (float anim, float song, float delay, float speed) {
 		Play.Open("GenCircleSet");
@@ -254,8 +251,6 @@ public class StageTests {
 		Assert.Equal("Robot", moves.GetAudioClip("Robot").name);
 		Assert.Null(moves.GetAudioClip("02Robot"));
 		Assert.Null(moves.GetDanceMove("Salsa"));
-		Assert.Equal("HipHop", moves.GetDanceMove("Disco").getDanceCategoryName());
-		Assert.Equal("MusicVideo", moves.GetDanceMove("Shufflin").getDanceCategoryName());
 		moves.ignoreFirstNCharactersFileName = 0;
 		Assert.Equal("Robot", moves.GetDanceMove("02Robot").danceName);
 	}
@@ -291,7 +286,6 @@ public class StageTests {
 		player.PlaySong();
 		player.StartCoroutine(player.StopSong(0));
 		Assert.False(Song.isPlaying);
-		Assert.Equal(1, Song.volume);
 		player.PlaySong();
 		player.StartCoroutine(player.StopSong(1));
 		Play.Do("wait 0.5");

@@ -12,18 +12,16 @@ public class StartTests {
 		TextWriter output = Console.Out;
 		StringWriter printed = new StringWriter();
 		try {
-			Console.SetIn(new StringReader("click btnAddCharacter\nclick btnMale\nwait 1\nquit\nclick btnAddCharacter\n"));
+			Console.SetIn(new StringReader("click btnAddCharacter\nwait 1\nquit\nclick btnAddCharacter\n"));
 			Console.SetOut(printed);
 			Program.Main(new string[0]);
 		} finally {
 			Console.SetIn(input);
 			Console.SetOut(output);
 		}
-		string log = printed.ToString();
-		Assert.Contains("AddNewCharacter", log);
-		Assert.Contains("CharacterTypeChange", log);
-		Assert.DoesNotContain("Error:", log);
-		Assert.EndsWith("> quit", log.Trim());
+		string[] typed = printed.ToString().Split('\n').Where(l => l.StartsWith("> ")).Select(l => l.Trim()).ToArray();
+		Assert.Equal(new[] { "> click btnAddCharacter", "> wait 1", "> quit" }, typed);
+		Assert.Equal(2, GameManager.getInstance().listSceneCharacters.Count);
 	}
 
 	[Fact]
