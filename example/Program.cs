@@ -22,6 +22,7 @@ public static class Program {
 			if (type != SceneType.GenDressingRoom) Host.RegisterScene(type.ToString(), StageScene.Build);
 		Host.RegisterScene("TestHarnessPC", TestHarnessScene.Build);
 		Host.RegisterScene("SplashScreen", SplashScreenScene.Build);
+		Host.RegisterScene("Photoshop", PhotoshopScene.Build);
 		Host.LoadScene(scene);
 		Host.Wait(1);
 	}

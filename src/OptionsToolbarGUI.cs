@@ -8,6 +8,7 @@ public class OptionsToolbarGUI : MonoBehaviour
 	private bool bShowBack;
 	private bool bShowForward;
 	private bool bBackPressed;
+	private int tapFrame = -1;
 	private Matrix4x4 guiMatrix = Matrix4x4.identity;
 	
 	public OptionsToolbarGUI() {
@@ -44,15 +45,19 @@ public class OptionsToolbarGUI : MonoBehaviour
 		Debug.Log("OptionsToolbarGUI: " + button + " pressed IsMute=" + IsMute);
 	}
 	
+	//Draws the shown buttons; taps press them (OnTap)
 	public virtual void  DrawOptionToolbar (){
 		guiMatrix = GUI.matrix;
 		foreach( ToolbarOptionButton button in System.Enum.GetValues(typeof(ToolbarOptionButton)) )
-			if( IsShown(button) && GUI.Button(GetButtonRect(button), button.ToString()) )
-				Press(button);
+			if( IsShown(button) )
+				GUI.Label(GetButtonRect(button), button.ToString());
 	}
 	
-	//A tap (screen coordinates, y up) on a shown button presses it
+	//A tap (screen coordinates, y up) on a shown button presses it, once however many receivers hand the tap on
 	public virtual void  OnTap (Vector2 fingerPos){
+		if( tapFrame == Time.frameCount )
+			return;
+		tapFrame = Time.frameCount;
 		Vector3 pos = guiMatrix.inverse.MultiplyPoint3x4(new Vector3(fingerPos.x, Screen.height - fingerPos.y, 0));
 		foreach( ToolbarOptionButton button in System.Enum.GetValues(typeof(ToolbarOptionButton)) )
 			if( IsShown(button) && GetButtonRect(button).Contains(pos) )

@@ -122,68 +122,38 @@ public class PhotoTests {
 		Assert.Equal(color, body.color);
 	}
 
-	class PhotoHost : MonoBehaviour {
-		public PhotoshopGUI gui;
-		void OnGUI () { gui.OnGUIPhotoshop(); }
-	}
 	// the crop tool on a 48x48 photo: shown at (128, 0, 768, 768), 16 screen pixels a photo pixel
 	static PhotoshopGUI Tool () {
-		Play.Open();
-		var go = new GameObject("Photoshop");
-		PhotoshopGUI g = go.AddComponent<PhotoshopGUI>();
-		g.optionsToolbar = go.AddComponent<OptionsToolbarGUI>();
-		g.scaleGUI = go.AddComponent<ScalingGUI>();
-		g.generalFunctions = GeneralFunctions.getInstance();
-		g.imageStub = Photo(48, 48);
-		g.maxZoomScale = 2;
-		g.faceRectMinWidth = g.faceRectMinHeight = 100;
-		g.faceRectMaxWidth = g.faceRectMaxHeight = 300;
-		g.faceHandleWidth = 20;
-		g.faceHandleWidthTolerance = 40;
-		g.histBuckets = 16; g.histColorDepth = 256; g.histApplyFilter = true;
-		go.AddComponent<PhotoHost>().gui = g;
-		Host.Frame();
-		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
-		g.SetPhotoGUIMode(PhotoGUIMode.CropPhoto);
-		Host.Frame();
+		Pick(48, 48);
+		Play.Open("Photoshop");
+		PhotoshopGUI g = Play.Find<PhotoshopGUI>();
+		Assert.Equal(PhotoGUIMode.CropPhoto, g.GUIMode);
 		return g;
 	}
 	static Vector2 Max (Rect r) => new Vector2(r.xMax, r.yMax);
-	static Vector2 S (Vector2 gui) => new Vector2(gui.x, 768 - gui.y);
-	static void Sound (PhotoshopGUI g) { g.OnTap(S(new Vector2(96, 32))); Host.Frame(); }
-	// a one-step drag in GUI coordinates
-	static void Drag (PhotoshopGUI g, Vector2 at, float dx, float dy) {
-		g.OnDragBegin(S(at), S(at));
-		g.OnDragMove(S(at + new Vector2(dx, dy)), new Vector2(dx, -dy));
-		g.OnDragEnd(S(at + new Vector2(dx, dy)));
-		Host.Frame();
-	}
+	// typed touches at GUI coordinates (y down)
+	static string Tap (Vector2 at) => $"tap {at.x} {768 - at.y}";
+	static string Drag (Vector2 at, float dx, float dy) => $"drag {at.x} {768 - at.y} {at.x + dx} {768 - at.y - dy}";
+	const string Sound = "tap 96 736", Back = "tap 32 736";
 	static Rect ImageRect (PhotoshopGUI g) => (Rect)typeof(PhotoshopGUI).GetField("ImageRect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g);
 
 	[Fact]
 	public void PhotoshopCutsTheFaceRectFromImageStub () {
 		PhotoshopGUI g = Tool();
-		Sound(g);
+		Play.Do(Sound);
 		Assert.Equal(DrawMode.Face, g.drawMode);
 		Rect r = g.faceRect;
-		Drag(g, r.center, 20, 20);
-		Drag(g, Max(g.faceRect), -50, -50);
+		Play.Do(Drag(r.center, 20, 20));
+		Play.Do(Drag(Max(g.faceRect), -50, -50));
 		Assert.Equal(new Rect(r.x + 20, r.y + 20, r.width - 50, r.height - 50), g.faceRect);
-		Host.guiClick = g.tickRect.center;
-		Host.Frame();
-		Assert.Equal(PhotoGUIMode.Snapshot, g.GUIMode);
 		Rect f = g.faceRect;
+		Play.Do(Tap(g.tickRect.center));
+		Assert.Equal(PhotoGUIMode.Snapshot, g.GUIMode);
 		Texture2D cut = g.GetImageSnapshot();
 		Assert.Equal(((int)(f.x - 128) / 16, (int)(768 - f.yMax) / 16), Block(cut));
 		Assert.Equal(((int)f.width / 16, (int)f.height / 16), (cut.width, cut.height));
 		Assert.Equal(Skin, g.GetModalColor());
-		Host.guiClick = new Vector2(512, 668);
-		Host.Frame();
-		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
-		g.SetPhotoGUIMode(PhotoGUIMode.CropPhoto);
-		Host.Frame();
-		g.OnTap(S(new Vector2(32, 32)));
-		Host.Frame();
+		Play.Do("tap 512 100");
 		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
 	}
 
@@ -191,36 +161,33 @@ public class PhotoTests {
 	public void PhotoshopZoomsWithinMaxAndDragsThePhoto () {
 		PhotoshopGUI g = Tool();
 		Vector2 mid = new Vector2(512, 384);
-		g.OnDoubleTap(S(mid));
-		g.OnPinchMove(S(mid - new Vector2(100, 0)), S(mid + new Vector2(100, 0)), 9999);
-		Host.Frame();
+		Play.Do("doubletap 512 384", "pinch 412 384 612 384 9999");
 		Assert.Equal(2f, g.zoomScale);
 		Assert.Equal(new Rect(-256, -384, 1536, 1536), ImageRect(g));
-		Drag(g, mid, 100, 0);
+		Play.Do(Drag(mid, 100, 0));
 		Assert.Equal(-156, ImageRect(g).x);
-		Drag(g, mid, 9999, 0);
+		Play.Do(Drag(mid, 9999, 0));
 		Assert.Equal(0, ImageRect(g).x);
-		Drag(g, mid, -100, 0);
+		Play.Do(Drag(mid, -100, 0));
 		Assert.Equal(-100, ImageRect(g).x);
-		g.OnDoubleTap(S(mid));
-		Host.Frame();
+		Play.Do("doubletap 512 384");
 		Assert.Equal(new Rect(128, 0, 768, 768), ImageRect(g));
+		Play.Do(Back);
+		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
 	}
 
 	[Fact]
 	public void FaceRectIsKeptInsideTheImageAndItsSizeBounds () {
 		PhotoshopGUI g = Tool();
-		Sound(g);
-		Drag(g, g.faceRect.center, -9999, -9999);
+		Play.Do(Sound);
+		Play.Do(Drag(g.faceRect.center, -9999, -9999));
 		Assert.Equal(new Vector2(128, 0), g.faceRect.position);
-		Drag(g, Max(g.faceRect), -9999, -9999);
+		Play.Do(Drag(Max(g.faceRect), -9999, -9999));
 		Assert.Equal(new Vector2(100, 100), g.faceRect.size);
-		Drag(g, Max(g.faceRect), 9999, 9999);
+		Play.Do(Drag(Max(g.faceRect), 9999, 9999));
 		Assert.Equal(new Rect(128, 0, 768, 768), g.faceRect);
-		Sound(g);
-		g.OnDoubleTap(S(new Vector2(512, 384)));
-		Sound(g);
-		Drag(g, g.faceRect.center, 9999, 9999);
+		Play.Do(Sound, "doubletap 512 384", Sound);
+		Play.Do(Drag(g.faceRect.center, 9999, 9999));
 		Assert.Equal(new Vector2(1024, 768), Max(g.faceRect));
 	}
 
