@@ -64,8 +64,11 @@ public static class CharacterRig {
 		Items(Node("Outfits", all).transform, palOutfits, "Outfit", Outfits, "Top", "Bottom");
 		Items(Node("HairStyles", all).transform, palHair, "Hair", HairStyles, "Main");
 		Animation anim = fbx.AddComponent<Animation>();
-		foreach (string clip in Idle.Concat(Clothing).Concat(PreDance).Concat(Dance).Concat(Bow))
-			anim.AddClip(new AnimationClip { name = clip, length = Dance.Contains(clip) ? 8 : 2, wrapMode = Dance.Contains(clip) ? WrapMode.Loop : WrapMode.Default }, clip);
+		foreach (string clip in Idle.Concat(Clothing).Concat(PreDance).Concat(Dance).Concat(Bow)) {
+			AnimationClip c = new AnimationClip { name = clip, wrapMode = Dance.Contains(clip) ? WrapMode.Loop : WrapMode.Default };
+			c.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0, 0, Dance.Contains(clip) ? 8 : 2, 0));
+			anim.AddClip(c, clip);
+		}
 		Transform hips = Node("Hips", fbx.transform).transform, chest = Node("Chest", hips, new Vector3(0, 130, 0)).transform;
 		Character ch = seed.AddComponent<Character>();
 		ch.characterType = type;

@@ -67,9 +67,16 @@ namespace UnityEngine {
 	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
+	public class AnimationCurve {
+		internal float end;
+		public static AnimationCurve Linear (float timeStart, float valueStart, float timeEnd, float valueEnd) => new AnimationCurve { end = Math.Max(timeStart, timeEnd) };
+	}
+
 	public class AnimationClip : Object {
-		public float length;
+		public float length { get; private set; }
 		public WrapMode wrapMode;
+		// The clip lasts as long as its longest curve; the curve's values are not played (no skinning here).
+		public void SetCurve (string relativePath, Type type, string propertyName, AnimationCurve curve) => length = Math.Max(length, curve.end);
 	}
 
 	public class AnimationState {
