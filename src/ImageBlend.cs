@@ -52,6 +52,10 @@ public class ImageBlend
     
         if (Layers.Count >= 1)
         {
+            if (imageSelected != null && imageSelected != imageNormal)
+                UnityEngine.Object.Destroy(imageSelected);
+            if (imageNormal != null)
+                UnityEngine.Object.Destroy(imageNormal);
             imageNormal = new Texture2D(Layers[0].width, Layers[0].height, TextureFormat.RGBA32, false, false);
             imageNormal.SetPixels32(Layers[0].GetPixels32(), 0);
             imageNormal.Apply(false);
@@ -122,6 +126,7 @@ public class ImageBlend
 
     virtual public UnityEngine.Texture2D getImageSelected()
     {
+        getImageNormal();
         if(imageSelected == null)
             CreateImageSelected();
 
@@ -132,7 +137,7 @@ public class ImageBlend
     {
         imageSelected = getImageNormal();
 
-        if (LayerSelected == null) return;
+        if (LayerSelected == null || imageSelected == null) return;
 
         imageSelected = new Texture2D(imageNormal.width, imageNormal.height, TextureFormat.RGBA32,false,false);
         imageSelected.SetPixels32(imageNormal.GetPixels32(), 0);
@@ -144,6 +149,7 @@ public class ImageBlend
         TextureScale.Point(Iselected, imageNormal.width, imageNormal.height);
 
         Color32[] Lselected = Iselected.GetPixels32();
+        UnityEngine.Object.Destroy(Iselected);
         Color32[] La = imageSelected.GetPixels32();
         for (int i = 0; i < imageNormal.width * imageNormal.height; i++)
         {

@@ -358,8 +358,8 @@ public class PhotoshopGUI : MonoBehaviour
 	public void SetFaceRect()
 	{		
 		faceRect.Set(faceRectPos.x, faceRectPos.y, faceRect.width, faceRect.height);
-		faceRectMaxWidth = (int)Mathf.Min(ImageRect.width, ClippingRect.width);
-		faceRectMaxHeight = (int)Mathf.Min(ImageRect.height, ClippingRect.height);
+		faceRect.width = Mathf.Min(faceRect.width, Mathf.Min(ImageRect.width, ClippingRect.width));
+		faceRect.height = Mathf.Min(faceRect.height, Mathf.Min(ImageRect.height, ClippingRect.height));
 		
 		float scale = scaleGUI.scaleGUI.x;
 		tickRect.Set(faceRect.center.x - scale * optionsToolbar.buttonHeight/2, faceRect.yMax - scale * optionsToolbar.buttonHeight, scale * optionsToolbar.buttonHeight, scale * optionsToolbar.buttonHeight);
@@ -581,10 +581,10 @@ public class PhotoshopGUI : MonoBehaviour
 	{
 		Vector2 pinchDist = fingerPos1 - fingerPos2;
 		Vector2 pinchPos = fingerPos2 + pinchDist * 0.5f; //Get mid of the 2 fingers
-		Vector2 center = new Vector2(Screen.width / 2, Screen.height / 2); //To scale from screen mid
-	
-		zoomScale += delta/pinchDist.magnitude;
-		offSet += zoomScale * (center - pinchPos);
+		Vector2 center = new Vector2(Screen.width / 2, Screen.height / 2); //Offset is kept from screen mid
+		float lastZoomScale = zoomScale;
+		zoomScale = generalFunctions.Clamp(zoomScale + delta/pinchDist.magnitude, 1, maxZoomScale);
+		offSet += (zoomScale/lastZoomScale - 1) * (offSet + center - pinchPos); //Keeps the photo point under the pinch
 	}
 	//Pinch via face mode
 	public void PinchMoveFace(Vector2 fingerPos1, Vector2 fingerPos2, float delta)

@@ -172,6 +172,10 @@ public class PhotoTests {
 		Assert.Equal(-100, ImageRect(g).x);
 		Play.Do("doubletap 512 384");
 		Assert.Equal(new Rect(128, 0, 768, 768), ImageRect(g));
+		Play.Do("pinch 492 304 692 304 100", "pinch 492 304 692 304 100");
+		Rect r = ImageRect(g);	// zoomed in two steps about the pinch at (592, 464): the photo's point under it stays
+		Assert.Equal((592f - 128) / 768, (592 - r.x) / r.width, 2);
+		Assert.Equal(464f / 768, (464 - r.y) / r.height, 2);
 		Play.Do(Back);
 		Assert.Equal(PhotoGUIMode.SelectPhoto, g.GUIMode);
 	}
@@ -185,7 +189,7 @@ public class PhotoTests {
 		Play.Do(Drag(Max(g.faceRect), -9999, -9999));
 		Assert.Equal(new Vector2(100, 100), g.faceRect.size);
 		Play.Do(Drag(Max(g.faceRect), 9999, 9999));
-		Assert.Equal(new Rect(128, 0, 768, 768), g.faceRect);
+		Assert.Equal(new Rect(128, 0, 300, 300), g.faceRect);
 		Play.Do(Sound, "doubletap 512 384", Sound);
 		Play.Do(Drag(g.faceRect.center, 9999, 9999));
 		Assert.Equal(new Vector2(1024, 768), Max(g.faceRect));
@@ -204,11 +208,13 @@ public class PhotoTests {
 		var b = new ImageBlend {
 			Layers = new() { Tex(2, 2, (x, y) => new Color32(200, 0, 0, 255)), Tex(4, 4, (x, y) => new Color32(255, 255, 255, (byte)(x < 2 ? 51 : 0))) },
 			imageAlphaMask = Tex(1, 1, (x, y) => new Color32(0, 0, 0, 77)),
-			LayerSelected = Tex(1, 1, (x, y) => new Color32(0, 0, 255, 255)) };
+			LayerSelected = Tex(2, 1, (x, y) => new Color32(0, 0, 255, (byte)(x * 255))) };
 		Texture2D n = b.getImageNormal();
 		Assert.Equal(new[] { new Color32(211, 51, 51, 77), new Color32(200, 0, 0, 77) }, n.GetPixels32().Take(2));
 		Assert.Equal(new Color32(0, 0, 255, 77), (Color32)b.getImageSelected().GetPixel(1, 1));
 		b.InsertLayer(Tex(2, 2, (x, y) => new Color32(10, 10, 10, 255)), 0);
+		Assert.Equal(new Color32(59, 59, 59, 77), (Color32)b.getImageSelected().GetPixel(0, 0));	// unselected column, from the new layer
 		Assert.Equal(new Color32(10, 10, 10, 77), (Color32)b.getImageNormal().GetPixel(1, 1));
+		Assert.Null(new ImageBlend { Layers = new(), LayerSelected = b.LayerSelected }.getImageSelected());	// no layers yet: no image
 	}
 }
