@@ -126,7 +126,7 @@ public class Character : MonoBehaviour
 		if(this.cameraFocalPoint != null && this.characterHips != null)
 			GeneralFunctions.getInstance().ParentGameObject(this.cameraFocalPoint.transform, this.characterHips);
 		
-		UnityEngine.Random.seed = (int)Time.time;
+		UnityEngine.Random.seed = Environment.TickCount;
 	}
 	
 	//
@@ -493,7 +493,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void PlayRandomClothingAnimation ()
 	{
-		if (this.listAnimationsIdle.Count == 0)
+		if (this.listAnimationsClothing.Count == 0)
 			return;
 		
 		if (!this.IsPlayingIdleAnimation ())
@@ -714,6 +714,9 @@ public class Character : MonoBehaviour
 	
 	public virtual void  PlayNextClothingAnimation ()
 	{
+		if (this.listAnimationsClothing.Count == 0)
+			return;
+		
 		int idx = iNextClothingAnimation - 1;
 		
 		if (idx < 0)
@@ -774,7 +777,7 @@ public class Character : MonoBehaviour
 				Debug.LogError("Character.Initialise: characterBody is null for " + this.characterFBX.name);
 
 		}
-		else
+		else if (this.characterAll != null)
 			this.headPhoto = characterAll.transform.Find ("HeadPhoto");
 		
 		EnumerateOutfits ();
@@ -1049,7 +1052,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void  SetOutfitNext ()
 	{
-		if (this.listOutfits.Count <= 1)
+		if (this.listOutfits.Count <= 1 || !this.listOutfits.Exists (item => this.listVisibleOutfits.Contains (item.getTransform().name)))
 			return;
 
 		SetAllOutfitsInActive ();
@@ -1087,7 +1090,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void  SetOutfitPrevious ()
 	{
-		if (this.listOutfits.Count <= 1)
+		if (this.listOutfits.Count <= 1 || !this.listOutfits.Exists (item => this.listVisibleOutfits.Contains (item.getTransform().name)))
 			return;
 		
 		SetAllOutfitsInActive ();
@@ -1286,6 +1289,8 @@ public class Character : MonoBehaviour
 			if (mats[idx].name.IndexOf ("FaceTemplate") == 0)
 			{
 				Debug.Log ("TextureCharacterFace: Found material=" + mats[idx].name);
+				if (this.faceTexture != null)
+					Destroy (this.faceTexture);
 				this.faceTexture = new Texture2D (tex.width, tex.height, TextureFormat.ARGB32, false);
 				this.faceTexture.SetPixels32 (tex.GetPixels32 (), 0);
 				this.faceTexture.Apply (false);
@@ -1376,9 +1381,12 @@ public class Character : MonoBehaviour
 			if (mats[idx].name.IndexOf ("MatBody") == 0)
 			{
 				Debug.Log ("SetCharacterSkinColor: Found material=" + mats[idx].name);
-				this.texBodyDefault = (Texture2D)mats[idx].mainTexture;
-				this.matBodyDefault = mats[idx];
-				this.colBodyDefault = mats[idx].color;
+				if (this.matBodyDefault == null)
+				{
+					this.texBodyDefault = (Texture2D)mats[idx].mainTexture;
+					this.matBodyDefault = mats[idx];
+					this.colBodyDefault = mats[idx].color;
+				}
 				
 				mats[idx].color = skinColor;
 				mats[idx].mainTexture = null;

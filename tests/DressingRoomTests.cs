@@ -310,6 +310,19 @@ public class DressingRoomTests {
 		}
 		Assert.Equal(new[] { "Outfit0002", "Outfit0004", "Outfit0001", "Outfit0004", "Outfit0002" }, worn);
 		Assert.Equal("Outfit0002", Worn(c.characterReflection.GetComponent<Character>()));
+		c.listVisibleOutfits.Clear(); // none visible: the ring keeps what is worn
+		c.SetOutfitNext();
+		c.SetOutfitPrevious();
+		Assert.Equal("Outfit0002", Worn(c));
+	}
+
+	[Fact]
+	public void RandomClothingAnimationWithoutClothingAnimationsKeepsTheIdle () {
+		Play.Open();
+		Character c = Cur;
+		c.listAnimationsClothing.Clear();
+		c.PlayRandomClothingAnimation();
+		Assert.True(Playing(c, "Idle01"));
 	}
 
 	[Fact]
