@@ -10,6 +10,7 @@ public class Confetti : MonoBehaviour {
     public List<Transform> confetti;
     public float duration;
     private float confettiOut;
+    private float confettiBaseZ;
     public float zRangeOffset;
     public bool bEnabled;
     private bool bInit;
@@ -20,6 +21,7 @@ public class Confetti : MonoBehaviour {
 
     public virtual System.Collections.IEnumerator Start() {
         var pos = confettiBase.position;
+        confettiBaseZ = pos.z;
         confettiBase.position = new Vector3(0, -1000, 0);
         EnableConfetti(true);
         yield return null;
@@ -27,7 +29,8 @@ public class Confetti : MonoBehaviour {
     }
 
     public virtual void Update() {
-        if (bEnabled == true) confettiBase.position = new Vector3(confettiBase.position.x, confettiBase.position.y, confettiBase.position.z - zRangeOffset / 2f + Mathf.PingPong(Time.time, zRangeOffset));
+        if (bEnabled == true && Time.time >= confettiOut) StopConfetti();
+        if (bEnabled == true) confettiBase.position = new Vector3(confettiBase.position.x, confettiBase.position.y, confettiBaseZ - zRangeOffset / 2f + Mathf.PingPong(Time.time, zRangeOffset));
     }
 
     public virtual void LateUpdate() {

@@ -200,6 +200,7 @@ public class DCCameraMount : MonoBehaviour {
 			return ;
 		if(CameraFocus.Count == 0)
 			return ;
+		iCameraFocus = GF().Clamp(iCameraFocus, 0, CameraFocus.Count - 1);
 		if(CameraFocus[iCameraFocus] == null)
 			return ;
 		

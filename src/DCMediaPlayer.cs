@@ -17,12 +17,12 @@ public class DCMediaPlayer : MonoBehaviour {
 	///	</summary>
 	///	
 	public virtual void Start () {
+		GF = GeneralFunctions.getInstance();
 		if(mediaPlayerListener == null)
 			return ;
 		
 
 		DontDestroyOnLoad(dcMediaGameObject);
-		GF = GeneralFunctions.getInstance();
 		audio.clip = currentAudioClip;
 	}
 	///	<summary>
@@ -82,10 +82,10 @@ public class DCMediaPlayer : MonoBehaviour {
 		
 		Debug.Log("PlaySong Started");
 		
-		audio.volume = 1;
-		
 		if(GF.IsNullError(audio, "PlaySong: No audio component attached to DCMediaPlayer game object"))
 			return ;
+		
+		audio.volume = 1;
 
 		if(!GF.DCAssert(!audio.isPlaying, "PlaySong: Already playing song"))
 			return ;

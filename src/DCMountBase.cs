@@ -16,7 +16,8 @@ public class DCMountBase : MonoBehaviour {
 		}
 
 		
-		pivotMain = GameObject.Find(pivotGameObject.name + "/PivotMain");
+		Transform main = pivotGameObject.transform.Find("PivotMain");
+		pivotMain = main != null ? main.gameObject : null;
 		if(GF().IsNullError(pivotMain, "Start: pivotMain is null on " + pivotGameObject.name)) {
 			return ;
 		}

@@ -171,16 +171,16 @@ public class GeneralFunctions : MonoBehaviour
 	
 	public float ValuePingPong(float lBound, float uBound, float speed)
 	{
-		return Mathf.PingPong(Time.time*speed,(uBound-lBound))-(uBound-lBound)/2;
+		return Mathf.PingPong(Time.time*speed,(uBound-lBound))+lBound;
 	}
 
 	public float ValueSin(float lBound, float uBound, float speed)
 	{
-		return  Mathf.Sin(Time.time*speed)*(uBound-lBound)/2+lBound;;
+		return  Mathf.Sin(Time.time*speed)*(uBound-lBound)/2+(uBound+lBound)/2;
 	}
 	public float ValueCos(float lBound, float uBound, float speed)
 	{
-		return  Mathf.Cos(Time.time*speed)*(uBound-lBound)/2+lBound;;
+		return  Mathf.Cos(Time.time*speed)*(uBound-lBound)/2+(uBound+lBound)/2;
 	}
 	public float ValueLerp(float lBound, float uBound, int startTime, int durationSeconds)
 	{
@@ -302,9 +302,9 @@ public class GeneralFunctions : MonoBehaviour
 		{
 			audSource.volume = Mathf.Max(Mathf.Lerp(startVol, 0, timeCum/timeInterval), 0);
 			
-			if(audSource==null)		yield break;
 			timeCum += Time.deltaTime;
 			yield return new WaitForSeconds(0.01f);
+			if(audSource==null)		yield break;
 		}
 		
 		audSource.volume = 0.0f;

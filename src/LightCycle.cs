@@ -50,10 +50,10 @@ public class LightCycle : MonoBehaviour {
             return;
         }
         fromColor = Colors[0];
-        fromColor.a = 255;
+        fromColor.a = 1;
         var checking = GeneralFunctions.getInstance().WrapValue(1, 0, (Colors.Count - 1));
         toColor = Colors[checking];
-        toColor.a = 255;
+        toColor.a = 1;
         currentFromColorIndex = 0;
         currentToColorIndex = GeneralFunctions.getInstance().WrapValue(1, 0, (Colors.Count - 1));
         lerpedColor = fromColor;
@@ -72,7 +72,7 @@ public class LightCycle : MonoBehaviour {
 
     private IEnumerator CycleColor() {
         lerpedColor = Color.Lerp(fromColor, toColor, (Mathf.Min(totalTime, timeChange) / timeChange));
-        lerpedColor.a = 255;
+        lerpedColor.a = 1;
         totalTime = (totalTime + Time.deltaTime);
         if (lerpedColor == toColor) {
             yielding = true;
@@ -82,9 +82,9 @@ public class LightCycle : MonoBehaviour {
             currentFromColorIndex = GeneralFunctions.getInstance().WrapValue((currentFromColorIndex + 1), 0, (Colors.Count - 1));
             currentToColorIndex = GeneralFunctions.getInstance().WrapValue((currentToColorIndex + 1), 0, (Colors.Count - 1));
             fromColor = Colors[currentFromColorIndex];
-            fromColor.a = 255;
+            fromColor.a = 1;
             toColor = Colors[currentToColorIndex];
-            toColor.a = 255;
+            toColor.a = 1;
             totalTime = Mathf.Min(holdOnColorForXSecs, timeChange);
             yielding = false;
         }
@@ -93,12 +93,12 @@ public class LightCycle : MonoBehaviour {
 
     public virtual void SetColor() {
         foreach (Light tmpLight in lights) {
-            tmpLight.color = lerpedColor;
+            if (tmpLight != null) tmpLight.color = lerpedColor;
         }
         var tmpParticleS = null as ParticleSystem;
         foreach (Transform tempChild in particleSystems) {
             tmpParticleS = null;
-            tmpParticleS = ((ParticleSystem)tempChild.GetComponent(typeof(ParticleSystem)));
+            if (tempChild != null) tmpParticleS = ((ParticleSystem)tempChild.GetComponent(typeof(ParticleSystem)));
             if (tmpParticleS != null) {
                 tmpParticleS.startColor = lerpedColor;
             }

@@ -17,7 +17,8 @@ public class MountBase : MonoBehaviour {
 			return;
 		
 		//Set main pivot
-		pivotMain = GameObject.Find(pivotGameObject.name + "/PivotMain");
+		Transform main = pivotGameObject.transform.Find("PivotMain");
+		pivotMain = main != null ? main.gameObject : null;
 		if(GF().IsNullError(pivotMain, "Start: pivotMain is null on " + pivotGameObject.name))
 			return;
 		

@@ -93,11 +93,13 @@ public class iGUICode_Set0002GenerationCircleSet : MonoBehaviour
 		}
 
 		Rect r = sliderDanceStartTime.getAbsoluteRect ();
-		DCFont f = stageSet.gameManager.fontBook.GetClosestFontForSize ((int)(0.4f * (r.yMax - r.yMin)));
-		sliderDanceStartTime.sliderStyle.font = f.FontType;
-		sliderDanceStartTime.labelStyle.font = f.FontType;
-		sliderDanceStartTime.thumbStyle.font = f.FontType;
-		sliderDanceStartTime.tipStyle.font = f.FontType;
+		if (stageSet != null && stageSet.gameManager != null) {
+			DCFont f = stageSet.gameManager.fontBook.GetClosestFontForSize ((int)(0.4f * (r.yMax - r.yMin)));
+			sliderDanceStartTime.sliderStyle.font = f.FontType;
+			sliderDanceStartTime.labelStyle.font = f.FontType;
+			sliderDanceStartTime.thumbStyle.font = f.FontType;
+			sliderDanceStartTime.tipStyle.font = f.FontType;
+		}
 
 		bInit = true;
 

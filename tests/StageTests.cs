@@ -39,6 +39,11 @@ public class StageTests {
 		Assert.Same(GameManager.getInstance().fontStandard, Gui.lblErrorMessage.style.font);
 		Assert.NotNull(Gui.sliderDanceStartTime.thumbStyle.font);
 		Assert.Same(Set.cameraMounts[0].CameraMount, Set.mainCamera.parent);
+
+		Host.LoadScene("GenCircleSet");
+		Gui.stageSetObject = null;
+		Host.Frame();
+		Assert.Equal(Gui.lblRecordingBase.positionAndSize, Gui.lblRecording.positionAndSize);
 	}
 
 	[Fact]
@@ -154,8 +159,16 @@ public class StageTests {
 		Play.Do("click btnSmoke");
 		Assert.True(s.smoke.GetEnabled() && Smoking());
 		Assert.False(s.fireworks.GetEnabled() || s.fireworks.FireworkAudio.audio.isPlaying || !Stopped(s.fireworks.FireworkEmitters));
+		float z = s.confetti.confettiBase.position.z, low = z, high = z;
 		Play.Do("click btnConfetti");
 		Assert.True(s.confetti.GetEnabled() && Playing(s.confetti.confetti));
+		for (int f = 0; f < 150; f++) {
+			Host.Frame();
+			low = Math.Min(low, s.confetti.confettiBase.position.z);
+			high = Math.Max(high, s.confetti.confettiBase.position.z);
+		}
+		Assert.InRange(low, z - 1.05f, z - 0.95f);
+		Assert.InRange(high, z + 0.95f, z + 1.05f);
 		Assert.False(s.smoke.GetEnabled() || Smoking());
 		Play.Do("click btnConfetti");
 		Assert.False(s.confetti.GetEnabled() || !Stopped(s.confetti.confetti));
@@ -220,6 +233,18 @@ public class StageTests {
 		m[1].ResetTargetCycle();
 		m[1].RemountCamera(m[1]);
 		Assert.True(Looks(cam, m[1].CameraFocus[0]));
+
+		m[1].RemountCamera(m[1]);
+		m[1].ClearCameraTargets();
+		m[1].AddCameraTarget(m[0].CameraFocus[0]);
+		Play.Do("wait 2");
+		Assert.True(Looks(cam, m[0].CameraFocus[0]));
+		m[2].ClearCameraTargets();
+		m[2].ResetTargetCycle();
+		m[1].RemountCamera(m[2]);
+		m[2].AddCameraTarget(m[0].CameraFocus[1]);
+		Play.Do("wait 2");
+		Assert.True(Looks(cam, m[0].CameraFocus[1]));
 	}
 
 	[Fact]

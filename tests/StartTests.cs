@@ -35,6 +35,12 @@ public class StartTests {
 		Assert.True(Vector3.Dot(camera.forward, (head.position - camera.position).normalized) > 0.9999f);
 		Host.Wait(4.5f);
 		Assert.Null(harness.characterGameObject.transform.parent);
+
+		GameObject twin = (GameObject)Object.Instantiate(harness.pivotCharacter);
+		twin.name = harness.pivotCharacter.name;
+		Host.Frame();
+		twin.GetComponent<MountCharacter>().MountCharacterObject(harness.characterGameObject.transform);
+		Assert.Same(twin.transform.Find("PivotMain/PivotGroundZero"), harness.characterGameObject.transform.parent);
 	}
 
 	[Fact]
