@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
@@ -1052,7 +1053,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void  SetOutfitNext ()
 	{
-		if (this.listOutfits.Count <= 1 || !this.listOutfits.Exists (item => this.listVisibleOutfits.Contains (item.getTransform().name)))
+		if (this.listOutfits.Count <= 1 || !Enumerable.Range (0, this.listOutfits.Count).Any (IsOutfitEnabled))
 			return;
 
 		SetAllOutfitsInActive ();
@@ -1090,7 +1091,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void  SetOutfitPrevious ()
 	{
-		if (this.listOutfits.Count <= 1 || !this.listOutfits.Exists (item => this.listVisibleOutfits.Contains (item.getTransform().name)))
+		if (this.listOutfits.Count <= 1 || !Enumerable.Range (0, this.listOutfits.Count).Any (IsOutfitEnabled))
 			return;
 		
 		SetAllOutfitsInActive ();
