@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -405,7 +404,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void PlayRandomIdleAnimation ()
 	{
-		if(RuntimeServices.EqualityOperator(this.listAnimationsIdle, null))
+		if(this.listAnimationsIdle == null)
 			return;
 				
 		if (this.listAnimationsIdle.Count == 0)
@@ -466,7 +465,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void PlayRandomPreDanceAnimation ()
 	{
-		if(RuntimeServices.EqualityOperator(this.listAnimationsPreDance, null))
+		if(this.listAnimationsPreDance == null)
 			return;
 		
 		if (this.listAnimationsPreDance.Count == 0)
@@ -597,7 +596,7 @@ public class Character : MonoBehaviour
 	
 	public virtual int PlayRandomBowAnimation ()
 	{
-		if(RuntimeServices.EqualityOperator(this.listAnimationsBow, null))
+		if(this.listAnimationsBow == null)
 			return 0;
 
 		if(this.listAnimationsBow.Count == 0)
@@ -611,7 +610,7 @@ public class Character : MonoBehaviour
 	
 	public virtual bool PlayBowAnimation (int index)
 	{
-		if(RuntimeServices.EqualityOperator(this.listAnimationsBow, null))
+		if(this.listAnimationsBow == null)
 			return false;
 		
 		if(this.listAnimationsBow.Count == 0)
@@ -694,8 +693,7 @@ public class Character : MonoBehaviour
 		var animEnumerator = UnityRuntimeServices.GetEnumerator(this.characterFBX.animation);
 		while (animEnumerator.MoveNext())
 		{
-			var animIter = animEnumerator.Current;
-			anim = (AnimationState)((animIter is AnimationState) ? animIter : RuntimeServices.Coerce(animIter, typeof(AnimationState)));
+			anim = (AnimationState)animEnumerator.Current;
 			anim.speed = 1;
 
 			UnityRuntimeServices.Update(animEnumerator, anim);
@@ -784,10 +782,10 @@ public class Character : MonoBehaviour
 		EnumerateOutfits ();
 		EnumerateHairStyles ();
 		
-		if(RuntimeServices.EqualityOperator(this.listAnimationsIdle, null))
+		if(this.listAnimationsIdle == null)
 			this.listAnimationsIdle = new List<string>();
 		
-		if(RuntimeServices.EqualityOperator(this.listAnimationsClothing, null))
+		if(this.listAnimationsClothing == null)
 			this.listAnimationsClothing = new List<string>();
 		
 		this.timeStartAnimation = (int) (Time.time + this.timeSecondsDelayStart);
@@ -832,16 +830,15 @@ public class Character : MonoBehaviour
 		this.characterOutfits.gameObject.SetActive (true);
 		
 		Transform transformCurrent;
-		var rangeVar = UnityRuntimeServices.GetEnumerator(this.characterOutfits);
-		while(rangeVar.MoveNext())
+		var childEnumerator = UnityRuntimeServices.GetEnumerator(this.characterOutfits);
+		while(childEnumerator.MoveNext())
 		{
-			var rangeVarIter = rangeVar.Current;
-			transformCurrent = (Transform)((rangeVarIter is Transform) ? rangeVarIter : RuntimeServices.Coerce (rangeVarIter, typeof(Transform)));
+			transformCurrent = (Transform)childEnumerator.Current;
 			
 			CharacterItem characterItem = (CharacterItem) this.characterAll.AddComponent(typeof(CharacterItem));
 			characterItem.setTransform(transformCurrent, this.characterFBXPaletteOutfits, this.characterFBX.name, this.outfitTypeName);
 			this.listOutfits.Add (characterItem);
-			UnityRuntimeServices.Update(rangeVar, transformCurrent);
+			UnityRuntimeServices.Update(childEnumerator, transformCurrent);
 		}	
 	}
 	
@@ -865,16 +862,15 @@ public class Character : MonoBehaviour
 		this.characterHairStyles.gameObject.SetActive (true);
 		
 		Transform transformCurrent;
-		var rangeVar = UnityRuntimeServices.GetEnumerator(this.characterHairStyles);
-		while(rangeVar.MoveNext())
+		var childEnumerator = UnityRuntimeServices.GetEnumerator(this.characterHairStyles);
+		while(childEnumerator.MoveNext())
 		{
-			var rangeVarIter = rangeVar.Current;
-			transformCurrent = (Transform)((rangeVarIter is Transform) ? rangeVarIter : RuntimeServices.Coerce (rangeVarIter, typeof(Transform)));
+			transformCurrent = (Transform)childEnumerator.Current;
 			
 			CharacterItem characterItem = (CharacterItem) this.characterAll.AddComponent(typeof(CharacterItem));
 			characterItem.setTransform(transformCurrent, this.characterFBXPaletteHairStyles, this.characterFBX.name, this.hairStyleTypeName);
 			this.listHairStyles.Add (characterItem);
-			UnityRuntimeServices.Update(rangeVar, transformCurrent);
+			UnityRuntimeServices.Update(childEnumerator, transformCurrent);
 		}
 	}
 	

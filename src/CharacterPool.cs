@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using System.Collections.Generic;
@@ -40,14 +39,14 @@ public class CharacterPool : object {
     }
 
     public virtual void Push(Character ch) {
-        if (RuntimeServices.EqualityOperator(listCharacters, null)) listCharacters = new List<GameObject>();
+        if (listCharacters == null) listCharacters = new List<GameObject>();
         if (ch == null || listCharacters.Count >= maxCharacters) return;
         if (ch.gameObject == null) return;
         listCharacters.Add(ch.gameObject);
     }
 
     public virtual Character Pop() {
-        if (RuntimeServices.EqualityOperator(listCharacters, null)) listCharacters = new List<GameObject>();
+        if (listCharacters == null) listCharacters = new List<GameObject>();
         Character characterScript;
         if (listCharacters.Count <= 0) characterScript = null; else {
             characterScript = (Character)(listCharacters[(listCharacters.Count - 1)].GetComponent(typeof(Character)));

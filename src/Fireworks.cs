@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -29,7 +28,7 @@ public class Fireworks : MonoBehaviour {
     }
 
     public virtual void SetEnabled(bool bEnable) {
-        if (RuntimeServices.EqualityOperator(FireworkEmitters, null)) return;
+        if (FireworkEmitters == null) return;
         bEnabled = bEnable;
         ParticleSystem emitter;
         foreach (Transform child in FireworkEmitters) {

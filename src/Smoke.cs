@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -28,7 +27,7 @@ public class Smoke : MonoBehaviour {
     }
 
     public virtual void SetEnabled(bool bEnable) {
-        if (RuntimeServices.EqualityOperator(SmokeEmitters, null)) return;
+        if (SmokeEmitters == null) return;
         bEnabled = bEnable;
         ParticleEmitter emitter;
         foreach (Transform child in SmokeEmitters) {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -33,7 +32,7 @@ public class Snow : MonoBehaviour {
     }
 
     public virtual void SetEnabled(bool bEnable) {
-        if (RuntimeServices.EqualityOperator(SnowEmitters, null)) return;
+        if (SnowEmitters == null) return;
         bEnabled = bEnable;
         ParticleSystem emitter;
         foreach (Transform child in SnowEmitters) {

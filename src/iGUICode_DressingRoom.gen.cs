@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -336,7 +335,7 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		strWidth = ( int )(absRect.xMax - absRect.xMin);
 		absRect = btnAddCharacter.getAbsoluteRect();
 		float xPos  =  absRect.center.x - strWidth/2f;
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Label xPos = ", xPos), " "), absRect.center.x), " "), strWidth));
+		Debug.Log("Label xPos = " + xPos + " " + absRect.center.x + " " + strWidth);
 		lblAddChar.setPosition(new Vector2(Mathf.Max(absRect.center.x - strWidth/2f, 2f),(absRect.yMin - (((float)height*0.8F)))));
 		lblAddChar.style.font = font.FontType;
 		absRect = btnRemoveCharacter.getAbsoluteRect();
@@ -396,8 +395,8 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 	}
 	public virtual void  btnOutfitsCharacter_Click ( string caller  ){
 		string charName  =  caller.Substring(0, 10);
-		Debug.Log(RuntimeServices.op_Addition("btnOutfitsCharacter_Click outfitName=", charName));
-		Debug.Log(( RuntimeServices.op_Addition("btnOutfitsCharacter_Click caller=", caller) ));
+		Debug.Log("btnOutfitsCharacter_Click outfitName=" + charName);
+		Debug.Log("btnOutfitsCharacter_Click caller=" + caller);
 		main.dressingRoomCode.SetCharacterOutfit(charName);
 		main.dressingRoomCode.SetCharacterOutfitPalette(caller);
 		main.dressingRoomCode.PlayNextClothingAnimation();
@@ -487,7 +486,7 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 	public virtual void  FingerGestureOnDragEnd ( Vector2 fingerPos  ){
 		if( bModelHit ) {
 			main.dressingRoomCode.ModelDragEnd(((onDragStartPos.x - fingerPos.x) < 0));
-			Debug.Log(( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("------FingerGestureOnDragEnd fingerPos=", fingerPos), " cumFingerDrag="), cumFingerDrag), " onDragStartPos="), onDragStartPos) ));
+			Debug.Log("------FingerGestureOnDragEnd fingerPos=" + fingerPos + " cumFingerDrag=" + cumFingerDrag + " onDragStartPos=" + onDragStartPos);
 		}
 		bModelHit = false;
 		bInitDragBegin = true;
@@ -499,7 +498,7 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		bModelHit = !IsInAnyContainer(fingerPos);
 		main.dressingRoomCode.IsCurrentModelHit(fingerPos);
 		bModelHit = bModelHit && main.photoSelection.photoMode  ==  PhotoMode.None && !pnlMessage.enabled;
-		Debug.Log(( RuntimeServices.op_Addition("------FingerGestureOnDragBegin fingerPos=", fingerPos) ));
+		Debug.Log("------FingerGestureOnDragBegin fingerPos=" + fingerPos);
 		if( bInitDragBegin ) {
 			cumFingerDrag = new Vector2(0, 0);
 			onDragStartPos = fingerPos;
@@ -729,14 +728,14 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		delta.y = generalFunction.Clamp(delta.y, 0, 1F);
 		imageMask.setX(delta.x);
 		imageMask.setY(delta.y);
-		Debug.Log(( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("MoveImageMask delta x=", delta.x), " y="), delta.y) ));
-		Debug.Log(( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("MoveImageMask delta containerRect.wdith=", imageMask.containerRect.width), " containerRect.height="), imageMask.containerRect.height) ));
+		Debug.Log("MoveImageMask delta x=" + delta.x + " y=" + delta.y);
+		Debug.Log("MoveImageMask delta containerRect.wdith=" + imageMask.containerRect.width + " containerRect.height=" + imageMask.containerRect.height);
 	}
 	public virtual void  ScaleImageMask ( float deltaScale  ){
 		float width  =  imageMask.positionAndSize.width;
 		float height  =  imageMask.positionAndSize.height;
-		Debug.Log(( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ScaleImageMask width=", width), " aspectRatio="), imageMask.aspectRatio), " height="), height) ));
-		Debug.Log(( RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ScaleImageMask x=", imageMask.positionAndSize.x), " y="), imageMask.positionAndSize.y) ));
+		Debug.Log("ScaleImageMask width=" + width + " aspectRatio=" + imageMask.aspectRatio + " height=" + height);
+		Debug.Log("ScaleImageMask x=" + imageMask.positionAndSize.x + " y=" + imageMask.positionAndSize.y);
 		height += deltaScale/Screen.height;
 		height = generalFunction.Clamp(height, 0.05F, 1F);
 		imageMask.setHeight(height);
