@@ -169,21 +169,21 @@ public class Character : MonoBehaviour
 	
 	public virtual GameObject  InstantiateClone ()
 	{
-		GameObject cloneClone = (GameObject) UnityEngine.Object.Instantiate (this.gameObject);
+		GameObject clone = (GameObject) UnityEngine.Object.Instantiate (this.gameObject);
 		
-		Character character = cloneClone.GetComponent("Character") as Character;
+		Character character = clone.GetComponent("Character") as Character;
 		
-		Guid hyphenatedUID1 = Guid.NewGuid();
-		character.SetCharacterUID( hyphenatedUID1.ToString());
-		cloneClone.name = character.GetCharacterUID();
+		Guid uid = Guid.NewGuid();
+		character.SetCharacterUID( uid.ToString());
+		clone.name = character.GetCharacterUID();
 		
-		character.characterFBX.name = "Sub_" + cloneClone.name;
+		character.characterFBX.name = "Sub_" + clone.name;
 		
 		
 		
 		character.ResetCharacter(false);
 
-		return cloneClone;
+		return clone;
 	}
 	
 	private void InstantiateReflectionClone ()
@@ -195,8 +195,8 @@ public class Character : MonoBehaviour
 
 		Character character = characterReflection.GetComponent("Character") as Character;
 		
-		Guid hyphenatedUID1 = Guid.NewGuid();
-		character.SetCharacterUID( hyphenatedUID1.ToString());
+		Guid uid = Guid.NewGuid();
+		character.SetCharacterUID( uid.ToString());
 		characterReflection.name = character.GetCharacterUID();
 		
 		character.characterFBX.name = "Sub_" + characterReflection.name;
@@ -531,11 +531,11 @@ public class Character : MonoBehaviour
 		if (animation == null)
 			return 0;
 
-		AnimationState aaa = animation[sAnim];
-		if ( aaa == null)
+		AnimationState animState = animation[sAnim];
+		if ( animState == null)
 			return 0;
 		
-		return aaa.time;
+		return animState.time;
 	}
 	
 	public virtual void PlayDanceAnimationFrom (string sAnim, float timePosition)
@@ -1234,8 +1234,8 @@ public class Character : MonoBehaviour
 	{
 		if (this.characterUID == string.Empty)
 		{
-			Guid hyphenatedUID1 = Guid.NewGuid();
-			this.characterUID = hyphenatedUID1.ToString();
+			Guid uid = Guid.NewGuid();
+			this.characterUID = uid.ToString();
 		}
 		
 		return this.characterUID;

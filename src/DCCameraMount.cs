@@ -210,9 +210,9 @@ public class DCCameraMount : MonoBehaviour {
 			rot = Quaternion.LookRotation(CameraFocus[iCameraFocus].transform.position + offsetVector - MainCamera.transform.position);
 			MainCamera.transform.rotation = Quaternion.Slerp(MainCamera.transform.rotation, rot, Time.deltaTime * RotationDampeningFactor);
 		} else {
-			Vector3 tv = CameraFocus[iCameraFocus].position;
+			Vector3 targetPosition = CameraFocus[iCameraFocus].position;
 			
-			MainCamera.transform.LookAt(tv);
+			MainCamera.transform.LookAt(targetPosition);
 		}
 	}
 

@@ -48,11 +48,11 @@ public class DCCharacterPivot : MonoBehaviour {
 	}
 	
 	void  Reflect( Transform characterTransform) {
-		Character cc = characterTransform.gameObject.GetComponent("Character") as Character;
-		if(cc == null)
+		Character character = characterTransform.gameObject.GetComponent("Character") as Character;
+		if(character == null)
 			return;
 		
-		GameObject reflectGO = cc.GetReflectionCharacter(ReflectionAxis);
+		GameObject reflectGO = character.GetReflectionCharacter(ReflectionAxis);
 		
 		GF.ParentGameObject(reflectGO.transform, PivotReflection);
 		

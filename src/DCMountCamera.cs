@@ -34,10 +34,10 @@ public class DCMountCamera : DCMountBase  {
 			rot = Quaternion.LookRotation(cameraFocus.transform.position - cameraGameObject.transform.position);
 			cameraGameObject.transform.rotation = Quaternion.Slerp(cameraGameObject.transform.rotation, rot, Time.deltaTime * factor);
 		} else {
-			Vector3 tv = cameraFocus.transform.position;
+			Vector3 targetPosition = cameraFocus.transform.position;
 			
 			
-			cameraGameObject.transform.LookAt(tv);
+			cameraGameObject.transform.LookAt(targetPosition);
 		}
 	}
 

@@ -95,15 +95,15 @@ public class GeneralFunctions : MonoBehaviour
 	
 	public Color32 GetModalColor(Texture2D image, int nBuckets, int colorChannelDepth, bool applyFilter)
 	{
-		Color32[] Cs = image.GetPixels32();
+		Color32[] pixels = image.GetPixels32();
 		int cb = 0, cg = 0, cr=0;
 		int[,,] histogram = (int[,,])System.Array.CreateInstance(typeof(int),nBuckets,nBuckets,nBuckets);
 		int rMax = 0, rMaxc = 0, gMaxc = 0, bMaxc=0;
-		for(int i = 0; i < Cs.Length; i++)
+		for(int i = 0; i < pixels.Length; i++)
 		{
-			var r = Cs[i].r;
-			var g = Cs[i].g;
-			var b = Cs[i].b;
+			var r = pixels[i].r;
+			var g = pixels[i].g;
+			var b = pixels[i].b;
 			cr = (int)Mathf.Floor(r/(float)colorChannelDepth*nBuckets); 
 			cg = (int)Mathf.Floor(g/(float)colorChannelDepth*nBuckets); 
 			cb = (int)Mathf.Floor(b/(float)colorChannelDepth*nBuckets); 
@@ -203,10 +203,10 @@ public class GeneralFunctions : MonoBehaviour
 	
 	public void SetAlphaChannelImage(Texture2D image, int alpha)
 	{
-		Color32[] Cs = image.GetPixels32();
-		for(int i = 0; i < Cs.Length; i++)
-			Cs[i].a = (byte)alpha;
-		image.SetPixels32(Cs, 0);
+		Color32[] pixels = image.GetPixels32();
+		for(int i = 0; i < pixels.Length; i++)
+			pixels[i].a = (byte)alpha;
+		image.SetPixels32(pixels, 0);
 		image.Apply(false);
 	}
 	

@@ -83,16 +83,16 @@ public class ImageBlend
                 Li = Layers[k].GetPixels32();
                 for (int i = 0; i < Layers[0].width * Layers[0].height; i++)
                 {
-					float durationSeconds = 1.0f*Li[i].a/255;
+					float alpha = 1.0f*Li[i].a/255;
                     float r1,g1,b1,r2,g2,b2;
                     r1 = L0[i].r; r2 = Li[i].r;
-                    r1 =  r1 + (r2-r1)*durationSeconds;
+                    r1 =  r1 + (r2-r1)*alpha;
                     L0[i].r = (byte)r1; 
                     g1 = L0[i].g; g2 = Li[i].g;
-                    g1 = g1 + (g2-g1)*durationSeconds;
+                    g1 = g1 + (g2-g1)*alpha;
                     L0[i].g = (byte)g1; 
                     b1 = L0[i].b; b2 = Li[i].b;
-                    b1 = b1 + (b2-b1)*durationSeconds;
+                    b1 = b1 + (b2-b1)*alpha;
                     L0[i].b = (byte)b1; 
                     
                 }
@@ -153,16 +153,16 @@ public class ImageBlend
         Color32[] La = imageSelected.GetPixels32();
         for (int i = 0; i < imageNormal.width * imageNormal.height; i++)
         {
-			float durationSeconds = 1.0f*Lselected[i].a/255;
+			float alpha = 1.0f*Lselected[i].a/255;
             float r1,g1,b1,r2,g2,b2;
             r1 = La[i].r; r2 = Lselected[i].r;
-             r1 =  r1 + (r2-r1)*durationSeconds;
+             r1 =  r1 + (r2-r1)*alpha;
             La[i].r = (byte)r1; 
             g1 = La[i].g; g2 = Lselected[i].g;
-            g1 = g1 + (g2-g1)*durationSeconds;
+            g1 = g1 + (g2-g1)*alpha;
             La[i].g = (byte)g1; 
             b1 = La[i].b; b2 = Lselected[i].b;
-            b1 = b1 + (b2-b1)*durationSeconds;
+            b1 = b1 + (b2-b1)*alpha;
             La[i].b = (byte)b1; 
         }
         imageSelected.SetPixels32(La, 0);

@@ -50,8 +50,8 @@ public class LightCycle : MonoBehaviour {
         }
         fromColor = Colors[0];
         fromColor.a = 1;
-        var checking = GeneralFunctions.getInstance().WrapValue(1, 0, (Colors.Count - 1));
-        toColor = Colors[checking];
+        var toColorIndex = GeneralFunctions.getInstance().WrapValue(1, 0, (Colors.Count - 1));
+        toColor = Colors[toColorIndex];
         toColor.a = 1;
         currentFromColorIndex = 0;
         currentToColorIndex = GeneralFunctions.getInstance().WrapValue(1, 0, (Colors.Count - 1));

@@ -460,17 +460,17 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		}
 	}
 	bool  IsInAnyContainer ( Vector2 fingerPos  ){
-		Vector2 look;
-		look = default(Vector2);
-		look.Set(fingerPos.x,Screen.height - fingerPos.y);
-		bool checkIt  =  conOutfits.enabled && conOutfits.getAbsoluteRect().Contains(look);
-		checkIt = checkIt || ( conDanceSet.enabled && conDanceSet.getAbsoluteRect().Contains(look) );
-		checkIt = checkIt || ( conOutfits.enabled && conOutfits.getAbsoluteRect().Contains(look) );
-		checkIt = checkIt || ( conHorzBottom.enabled && conHorzBottom.getAbsoluteRect().Contains(look) );
-		checkIt = checkIt || ( conListBox.enabled && conListBox.getAbsoluteRect().Contains(look) );
-		checkIt = checkIt || ( conVertRight.enabled && conVertRight.getAbsoluteRect().Contains(look) );
-		checkIt = checkIt || ( conVertLeft.enabled && conVertLeft.getAbsoluteRect().Contains(look) );
-		return checkIt;
+		Vector2 guiPos;
+		guiPos = default(Vector2);
+		guiPos.Set(fingerPos.x,Screen.height - fingerPos.y);
+		bool bInContainer  =  conOutfits.enabled && conOutfits.getAbsoluteRect().Contains(guiPos);
+		bInContainer = bInContainer || ( conDanceSet.enabled && conDanceSet.getAbsoluteRect().Contains(guiPos) );
+		bInContainer = bInContainer || ( conOutfits.enabled && conOutfits.getAbsoluteRect().Contains(guiPos) );
+		bInContainer = bInContainer || ( conHorzBottom.enabled && conHorzBottom.getAbsoluteRect().Contains(guiPos) );
+		bInContainer = bInContainer || ( conListBox.enabled && conListBox.getAbsoluteRect().Contains(guiPos) );
+		bInContainer = bInContainer || ( conVertRight.enabled && conVertRight.getAbsoluteRect().Contains(guiPos) );
+		bInContainer = bInContainer || ( conVertLeft.enabled && conVertLeft.getAbsoluteRect().Contains(guiPos) );
+		return bInContainer;
 	}
 	public virtual void  FingerGestureOnTap ( Vector2 fingerPos  ){
 		CleanUpDialogs(fingerPos);
@@ -506,36 +506,36 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		}
 	}
 	public virtual void  CleanUpDialogs ( Vector2 fingerPos  ){
-		Vector2 look;
-		look = default(Vector2);
-		look.Set(fingerPos.x,Screen.height - fingerPos.y);
-		if( !conOutfits.getAbsoluteRect().Contains(look) && conOutfits.enabled && conOutfits.enabled  ==  bConOutfitsEnabledPrev ) {
-			if( !btnOutfit.getAbsoluteRect().Contains(look) ) {
-				if( !btnSelectMessage.getAbsoluteRect().Contains(look) ) {
-					if( !btnHair.getAbsoluteRect().Contains(look) ) {
+		Vector2 guiPos;
+		guiPos = default(Vector2);
+		guiPos.Set(fingerPos.x,Screen.height - fingerPos.y);
+		if( !conOutfits.getAbsoluteRect().Contains(guiPos) && conOutfits.enabled && conOutfits.enabled  ==  bConOutfitsEnabledPrev ) {
+			if( !btnOutfit.getAbsoluteRect().Contains(guiPos) ) {
+				if( !btnSelectMessage.getAbsoluteRect().Contains(guiPos) ) {
+					if( !btnHair.getAbsoluteRect().Contains(guiPos) ) {
 						conOutfits.setEnabled(false);
 					}
 				}
 			}
 		}
-		if( !conListBox.getAbsoluteRect().Contains(look) ) {
-			if( !btnSelectDance.getAbsoluteRect().Contains(look) ) {
+		if( !conListBox.getAbsoluteRect().Contains(guiPos) ) {
+			if( !btnSelectDance.getAbsoluteRect().Contains(guiPos) ) {
 				conListBox.setEnabled(false);
 			}
 		}
-		if( !conOutfits.getAbsoluteRect().Contains(look) && conOutfits.enabled ) {
-			if( !btnSelectMessage.getAbsoluteRect().Contains(look) ) {
-				if( !pnlMessage.getAbsoluteRect().Contains(look) ) {
+		if( !conOutfits.getAbsoluteRect().Contains(guiPos) && conOutfits.enabled ) {
+			if( !btnSelectMessage.getAbsoluteRect().Contains(guiPos) ) {
+				if( !pnlMessage.getAbsoluteRect().Contains(guiPos) ) {
 					pnlMessage.setEnabled(false);
 				}
 			}
 		}
-		if( !btnHelp.getAbsoluteRect().Contains(look) ) {
+		if( !btnHelp.getAbsoluteRect().Contains(guiPos) ) {
 			conHelp.setEnabled(false);
 			bShowHelp = false;
 		}
-		if( !btnSelectMessage.getAbsoluteRect().Contains(look) ) {
-			if( !pnlMessage.getAbsoluteRect().Contains(look) ) {
+		if( !btnSelectMessage.getAbsoluteRect().Contains(guiPos) ) {
+			if( !pnlMessage.getAbsoluteRect().Contains(guiPos) ) {
 				pnlMessage.setEnabled(false);
 				iGUI.iGUIRoot.isiPhoneKeyboardActive = false;
 			}
@@ -565,9 +565,9 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 	}
 	public virtual void  btnOutfit_Click ( iGUI.iGUIButton caller  ){
 		audioClick.Play();
-		bool B  =  conOutfits.enabled && ( svOutfitsBlondie.enabled || svOutfitsHGuy.enabled );
+		bool bVisible  =  conOutfits.enabled && ( svOutfitsBlondie.enabled || svOutfitsHGuy.enabled );
 		HideAllScrollViewContainers();
-		conOutfits.setEnabled(!B);
+		conOutfits.setEnabled(!bVisible);
 		HideAllScrollViews();
 		CharacterType type  =  main.dressingRoomCode.GetCurrentSceneCharacter().characterType;
 		CharacterType B0  =  type;
@@ -581,9 +581,9 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 	}
 	public virtual IEnumerator  btnSelectMessage_Click ( iGUI.iGUIButton caller  ){
 		audioClick.Play();
-		bool IsVisible  =  pnlMessage.enabled;
+		bool bVisible  =  pnlMessage.enabled;
 		HideAllScrollViewContainers();
-		pnlMessage.setEnabled(!IsVisible);
+		pnlMessage.setEnabled(!bVisible);
 		if( pnlMessage.enabled ) {
 			FieldInfo isEditModeField  =  typeof(iGUI.iGUITextarea).GetField("isEditMode", BindingFlags.NonPublic | BindingFlags.Instance);
 			iGUI.iGUIRoot.openiPhoneKeyboard(txtMessage.value, true, false, false);
@@ -611,9 +611,9 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 	}
 	public virtual void  btnHair_Click ( iGUI.iGUIButton caller  ){
 		audioClick.Play();
-		bool B  =  conOutfits.enabled && ( svHairBlondie.enabled || svHairHGuy.enabled );
+		bool bVisible  =  conOutfits.enabled && ( svHairBlondie.enabled || svHairHGuy.enabled );
 		HideAllScrollViewContainers();
-		conOutfits.setEnabled(!B);
+		conOutfits.setEnabled(!bVisible);
 		HideAllScrollViews();
 		CharacterType type  =  main.dressingRoomCode.GetCurrentSceneCharacter().characterType;
 		CharacterType B0  =  type;
@@ -694,10 +694,10 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		}
 	}
 	public virtual void  btnSelectScene_Click ( iGUI.iGUIButton caller  ){
-		bool B  =  conDanceSet.enabled;
+		bool bVisible  =  conDanceSet.enabled;
 		HideAllScrollViewContainers();
 		audioClick.Play();
-		conDanceSet.setEnabled(!B);
+		conDanceSet.setEnabled(!bVisible);
 		svDanceSet.setEnabled(true);
 	}
 	public virtual void  SetMessageFromIndex ( int idx  ){

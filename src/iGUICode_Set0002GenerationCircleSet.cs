@@ -93,11 +93,11 @@ public class iGUICode_Set0002GenerationCircleSet : MonoBehaviour
 
 		Rect r = sliderDanceStartTime.getAbsoluteRect ();
 		if (stageSet != null && stageSet.gameManager != null) {
-			DCFont f = stageSet.gameManager.fontBook.GetClosestFontForSize ((int)(0.4f * (r.yMax - r.yMin)));
-			sliderDanceStartTime.sliderStyle.font = f.FontType;
-			sliderDanceStartTime.labelStyle.font = f.FontType;
-			sliderDanceStartTime.thumbStyle.font = f.FontType;
-			sliderDanceStartTime.tipStyle.font = f.FontType;
+			DCFont font = stageSet.gameManager.fontBook.GetClosestFontForSize ((int)(0.4f * (r.yMax - r.yMin)));
+			sliderDanceStartTime.sliderStyle.font = font.FontType;
+			sliderDanceStartTime.labelStyle.font = font.FontType;
+			sliderDanceStartTime.thumbStyle.font = font.FontType;
+			sliderDanceStartTime.tipStyle.font = font.FontType;
 		}
 
 		bInit = true;
