@@ -369,7 +369,7 @@ public class Character : MonoBehaviour
 		if (this.colliderHipsObject == null || characterHips == null)
 			return;
 		
-		GeneralFunctions.getInstance().ParentGameObject((Transform)this.colliderHipsObject, this.characterHips);
+		GeneralFunctions.getInstance().ParentGameObject(this.colliderHipsObject, this.characterHips);
 		this.colliderHipsObject.Rotate(Vector3.left);
 		
 		this.colliderHips = (CapsuleCollider)this.colliderHipsObject.gameObject.AddComponent("CapsuleCollider");
@@ -1393,7 +1393,7 @@ public class Character : MonoBehaviour
 	
 	private void  UpdatePhotoTextureMainImage (Texture2D tex)
 	{
-		if(GeneralFunctions.getInstance().IsNullError((System.Object)this.imagePhotoTextureBlend, "UpdatePhotoTextureMainImage: imagePhotoTextureBlend is null"))
+		if(GeneralFunctions.getInstance().IsNullError(this.imagePhotoTextureBlend, "UpdatePhotoTextureMainImage: imagePhotoTextureBlend is null"))
 			return;
 		
 		this.imagePhotoTextureBlend.InsertLayer(tex, 0);
@@ -1402,7 +1402,7 @@ public class Character : MonoBehaviour
 	private void  UpdatePhotoTextureMaskColor (Color32 skinColor)
 	{
 
-		if(GeneralFunctions.getInstance().IsNullError((System.Object)this.imagePhotoTextureBlend, "UpdatePhotoTextureMaskColor: imagePhotoTextureBlend is null"))
+		if(GeneralFunctions.getInstance().IsNullError(this.imagePhotoTextureBlend, "UpdatePhotoTextureMaskColor: imagePhotoTextureBlend is null"))
 			return;
 		
 		if(this.imagePhotoTextureBlend.Layers.Count < 2)
@@ -1410,7 +1410,7 @@ public class Character : MonoBehaviour
 			
 		Texture2D texMask = this.imagePhotoTextureBlend.Layers[1];
 		
-		if(GeneralFunctions.getInstance().IsNullError((System.Object)texMask, "UpdatePhotoTextureMaskColor: Mask texture is null"))
+		if(GeneralFunctions.getInstance().IsNullError(texMask, "UpdatePhotoTextureMaskColor: Mask texture is null"))
 			return;
 
 		Texture2D texPhotoMask = new Texture2D (texMask.width, texMask.height, TextureFormat.ARGB32, false);

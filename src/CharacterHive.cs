@@ -20,9 +20,9 @@ public class CharacterHive : MonoBehaviour {
         PoolBlondie = new CharacterPool();
         PoolHGuy = new CharacterPool();
         SetPoolLimits(poolLimits);
-        var characterBlondieScript = null as Character;
+        Character characterBlondieScript = null;
         if (CharacterBlondieSeed != null) characterBlondieScript = ((Character)CharacterBlondieSeed.GetComponent(typeof(Character)));
-        var characterHGuyScript = null as Character;
+        Character characterHGuyScript = null;
         if (CharacterHGuySeed != null) characterHGuyScript = ((Character)CharacterHGuySeed.GetComponent(typeof(Character)));
         for (int i = 0; i <= (poolLimits - 1); i++) {
             if (CharacterBlondieSeed != null) {
@@ -85,7 +85,7 @@ public class CharacterHive : MonoBehaviour {
     }
 
     public virtual Character PopCharacter(CharacterType characterType) {
-        var ch = null as Character;
+        Character ch = null;
         if (characterType == CharacterType.CharacterBlondie) ch = PoolBlondie.Pop(); else if (characterType == CharacterType.CharacterHGuy) ch = PoolHGuy.Pop();
         return ch;
     }

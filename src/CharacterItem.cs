@@ -25,7 +25,6 @@ public class CharacterItem : MonoBehaviour
 
 	public virtual void setTransform(Transform tf, GameObject PaletteFBX, string CharacterName, string CharacterItemType)
 	{
-		CharacterItem cItem = this;
 		if (generalFunction == null)
 		{
 			generalFunction = GeneralFunctions.getInstance();
@@ -34,7 +33,7 @@ public class CharacterItem : MonoBehaviour
 		this.paletteFBX = PaletteFBX;
 		this.characterName = CharacterName;
 		this.characterItemType = CharacterItemType;
-		cItem.EnumeratePalettes();
+		this.EnumeratePalettes();
 	}
 
 	public virtual Transform getTransform()
@@ -119,30 +118,28 @@ public class CharacterItem : MonoBehaviour
 
 	public virtual void SetActivePalette(int idx)
 	{
-		CharacterItem cItem = this;
 		if (this.transformOutfit == null)
 		{
-			Debug.LogWarning(((("CharacterItem.SetActivePalette : " +  cItem.characterName) +  " : ") + cItem.characterItemType) + " - transform is null");
+			Debug.LogWarning(((("CharacterItem.SetActivePalette : " +  this.characterName) +  " : ") + this.characterItemType) + " - transform is null");
 		}
 		else
 		{
-			cItem.idxPaletteCurrent = idx;
-			UnityScript.Lang.Array allRenderers = cItem.generalFunction.GetAllRenderers(cItem.transformOutfit);
-			Transform transform = cItem.paletteFBX.transform.Find(cItem.GetPaletteString(idx));
-			Material[] materials = transform.renderer.materials;
+			this.idxPaletteCurrent = idx;
+			UnityScript.Lang.Array allRenderers = this.generalFunction.GetAllRenderers(this.transformOutfit);
+			Transform transform = this.paletteFBX.transform.Find(this.GetPaletteString(idx));
+			Material[] paletteMaterials = transform.renderer.materials;
 			IEnumerator enumerator = allRenderers.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				Renderer renderer = (Renderer) enumerator.Current;
 				int m = 0;
-				Material[] paletteMaterials = materials;
 				int length = paletteMaterials.Length;
 				while (m < length)
 				{
 					string name = paletteMaterials[m].name;
-					if (name.Length > 20 && name.IndexOf(cItem.characterItemType) == 0)
+					if (name.Length > 20 && name.IndexOf(this.characterItemType) == 0)
 					{
-						int startIdx = cItem.FindIndexOfFirstAlphaAfterNumber(name);
+						int startIdx = this.FindIndexOfFirstAlphaAfterNumber(name);
 						int instanceIdx = name.IndexOf("(Instance)");
 						name = name.Substring(0, instanceIdx - 1 - 4);
 						name = name.Substring(startIdx, name.Length - startIdx);
@@ -152,9 +149,9 @@ public class CharacterItem : MonoBehaviour
 						while (enumerator2.MoveNext())
 						{
 							string otherName = ((Material) enumerator2.Current).name;
-							if (otherName.Length > 20 && otherName.IndexOf(cItem.characterItemType) == 0)
+							if (otherName.Length > 20 && otherName.IndexOf(this.characterItemType) == 0)
 							{
-								int otherStartIdx = cItem.FindIndexOfFirstAlphaAfterNumber(otherName);
+								int otherStartIdx = this.FindIndexOfFirstAlphaAfterNumber(otherName);
 								int otherInstanceIdx = otherName.IndexOf("(Instance)");
 								otherName = otherName.Substring(0, otherInstanceIdx - 1 - 4);
 								otherName = otherName.Substring(otherStartIdx, otherName.Length - otherStartIdx);

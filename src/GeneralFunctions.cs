@@ -86,7 +86,7 @@ public class GeneralFunctions : MonoBehaviour
 		float danceSongDuration = Mathf.Max(songDuration - delayDuration, 5f); 	//assume there are no songs less than 5 seconds without an end chord, which takes approx 4 seconds
 		float countPerformances = Mathf.Max(Mathf.Round(danceSongDuration/animDuration),1.0f);		//assume there is atleast 1 performance of the dance
 		float exactExecutionDuration = danceSongDuration/countPerformances;
-		float speed = (animDuration/exactExecutionDuration)*1.0f;
+		float speed = animDuration/exactExecutionDuration;
 		
 		return speed;
 		
@@ -97,7 +97,7 @@ public class GeneralFunctions : MonoBehaviour
 	{
 		Color32[] pixels = image.GetPixels32();
 		int cb = 0, cg = 0, cr=0;
-		int[,,] histogram = (int[,,])System.Array.CreateInstance(typeof(int),nBuckets,nBuckets,nBuckets);
+		int[,,] histogram = new int[nBuckets,nBuckets,nBuckets];
 		int rMax = 0, rMaxc = 0, gMaxc = 0, bMaxc=0;
 		for(int i = 0; i < pixels.Length; i++)
 		{
@@ -123,10 +123,10 @@ public class GeneralFunctions : MonoBehaviour
 			
 		Color32 modalColor = new Color32();
 				
-        modalColor.r = (byte)Mathf.Floor((rMaxc+0.5f)*(int)colorChannelDepth/nBuckets);
-        modalColor.g = (byte)Mathf.Floor((gMaxc+0.5f)*(int)colorChannelDepth/nBuckets);
-        modalColor.b = (byte)Mathf.Floor((bMaxc+0.5f)*(int)colorChannelDepth/nBuckets);
-        modalColor.a = (byte)255;
+        modalColor.r = (byte)Mathf.Floor((rMaxc+0.5f)*colorChannelDepth/nBuckets);
+        modalColor.g = (byte)Mathf.Floor((gMaxc+0.5f)*colorChannelDepth/nBuckets);
+        modalColor.b = (byte)Mathf.Floor((bMaxc+0.5f)*colorChannelDepth/nBuckets);
+        modalColor.a = 255;
 		
 		Debug.Log("Modal Color r="+modalColor.r+" g="+modalColor.g+" b="+modalColor.b);
 		Debug.Log("Modal Color rMax="+rMaxc+" gMax="+gMaxc+" bMax="+bMaxc);

@@ -94,7 +94,7 @@ public class LightCycle : MonoBehaviour {
         foreach (Light tmpLight in lights) {
             if (tmpLight != null) tmpLight.color = lerpedColor;
         }
-        var tmpParticleS = null as ParticleSystem;
+        ParticleSystem tmpParticleS = null;
         foreach (Transform tempChild in particleSystems) {
             tmpParticleS = null;
             if (tempChild != null) tmpParticleS = ((ParticleSystem)tempChild.GetComponent(typeof(ParticleSystem)));

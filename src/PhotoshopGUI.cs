@@ -275,8 +275,8 @@ public class PhotoshopGUI : MonoBehaviour
 	//Take a snapshot of the current image
 	public void TakeSnapshot()
 	{
-		float xRatio = (float)Image.width/(float)ImageRect.width;
-		float yRatio = (float)Image.height/(float)ImageRect.height;
+		float xRatio = (float)Image.width/ImageRect.width;
+		float yRatio = (float)Image.height/ImageRect.height;
 		
 		xOffset = (int)(xRatio * (faceRect.x - ImageRect.x));
 		yOffset = (int)(yRatio * (ImageRect.height - ((faceRect.y - ImageRect.y) + faceRect.height)));

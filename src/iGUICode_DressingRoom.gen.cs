@@ -270,7 +270,7 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		svCharacters.itemsMargin.right = 2;
 		svCharacters.itemsMargin.top = 0;
 		svCharacters.itemsMargin.bottom = 0;
-		float height  =  conVertLeft.positionAndSize.width*screenAspect*0.85F;
+		float height  =  conVertLeft.positionAndSize.width*screenAspect*horzPanelWidthHeightScale;
 		conHorzBottom.setHeight(height);
 		Rect conHorzBottomAbsoluteRect  =  conHorzBottom.getAbsoluteRect();
 		float panelScale  =  ( 1F*conHorzBottomAbsoluteRect.height - ( pnlCharacters.padding.top + pnlCharacters.padding.bottom ) ) / ( 1F*conHorzBottomAbsoluteRect.height );
@@ -336,10 +336,10 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		absRect = btnAddCharacter.getAbsoluteRect();
 		float xPos  =  absRect.center.x - strWidth/2f;
 		Debug.Log("Label xPos = " + xPos + " " + absRect.center.x + " " + strWidth);
-		lblAddChar.setPosition(new Vector2(Mathf.Max(absRect.center.x - strWidth/2f, 2f),(absRect.yMin - (((float)height*0.8F)))));
+		lblAddChar.setPosition(new Vector2(Mathf.Max(absRect.center.x - strWidth/2f, 2f),(absRect.yMin - height*0.8F)));
 		lblAddChar.style.font = font.FontType;
 		absRect = btnRemoveCharacter.getAbsoluteRect();
-		lblDelChar.setPosition(new Vector2(absRect.center.x - strWidth/2f,(absRect.yMin - (((float)height*0.8F)))));
+		lblDelChar.setPosition(new Vector2(absRect.center.x - strWidth/2f,(absRect.yMin - height*0.8F)));
 		lblDelChar.style.font = font.FontType;
 		lblAdjustFace.style.font = font.FontType;
 	}
@@ -450,19 +450,17 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 	public virtual void  FingerGestureOnDoubleTap ( Vector2 fingerPos  ){
 	}
 	public virtual void  FingerGestureOnTwoFingerDragMove ( Vector2 fingerPos1 , Vector2 fingerPos2  ){
-		Vector3 fingerPos  =  (Vector3)((fingerPos1 + fingerPos2) * 0.5F);
-		main.dressingRoomCode.MoveCamera((Vector2)fingerPos);
+		Vector2 fingerPos  =  (fingerPos1 + fingerPos2) * 0.5F;
+		main.dressingRoomCode.MoveCamera(fingerPos);
 	}
 	public virtual void  FingerGestureOnPinchMove ( Vector2 fingerPos1 , Vector2 fingerPos2 , float delta  ){
-		Vector3 screenPos  =  (Vector3)((fingerPos1 + fingerPos2) * 0.5F);
+		Vector2 screenPos  =  (fingerPos1 + fingerPos2) * 0.5F;
 		if( !IsInAnyContainer(screenPos) && main.photoSelection.photoMode  ==  PhotoMode.None ) {
-			main.dressingRoomCode.Zoom((Vector2)screenPos,delta);
+			main.dressingRoomCode.Zoom(screenPos,delta);
 		}
 	}
 	bool  IsInAnyContainer ( Vector2 fingerPos  ){
-		Vector2 guiPos;
-		guiPos = default(Vector2);
-		guiPos.Set(fingerPos.x,Screen.height - fingerPos.y);
+		Vector2 guiPos  =  new Vector2(fingerPos.x,Screen.height - fingerPos.y);
 		bool bInContainer  =  conOutfits.enabled && conOutfits.getAbsoluteRect().Contains(guiPos);
 		bInContainer = bInContainer || ( conDanceSet.enabled && conDanceSet.getAbsoluteRect().Contains(guiPos) );
 		bInContainer = bInContainer || ( conOutfits.enabled && conOutfits.getAbsoluteRect().Contains(guiPos) );
@@ -506,9 +504,7 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		}
 	}
 	public virtual void  CleanUpDialogs ( Vector2 fingerPos  ){
-		Vector2 guiPos;
-		guiPos = default(Vector2);
-		guiPos.Set(fingerPos.x,Screen.height - fingerPos.y);
+		Vector2 guiPos  =  new Vector2(fingerPos.x,Screen.height - fingerPos.y);
 		if( !conOutfits.getAbsoluteRect().Contains(guiPos) && conOutfits.enabled && conOutfits.enabled  ==  bConOutfitsEnabledPrev ) {
 			if( !btnOutfit.getAbsoluteRect().Contains(guiPos) ) {
 				if( !btnSelectMessage.getAbsoluteRect().Contains(guiPos) ) {
@@ -570,11 +566,10 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		conOutfits.setEnabled(!bVisible);
 		HideAllScrollViews();
 		CharacterType type  =  main.dressingRoomCode.GetCurrentSceneCharacter().characterType;
-		CharacterType B0  =  type;
-		if( B0  ==  CharacterType.CharacterBlondie ) {
+		if( type  ==  CharacterType.CharacterBlondie ) {
 			svOutfitsBlondie.setEnabled(true);
 		} else {
-			if( B0  ==  CharacterType.CharacterHGuy ) {
+			if( type  ==  CharacterType.CharacterHGuy ) {
 				svOutfitsHGuy.setEnabled(true);
 			}
 		}
@@ -616,11 +611,10 @@ public class iGUICode_DressingRoom : MonoBehaviour {
 		conOutfits.setEnabled(!bVisible);
 		HideAllScrollViews();
 		CharacterType type  =  main.dressingRoomCode.GetCurrentSceneCharacter().characterType;
-		CharacterType B0  =  type;
-		if( B0  ==  CharacterType.CharacterBlondie ) {
+		if( type  ==  CharacterType.CharacterBlondie ) {
 			svHairBlondie.setEnabled(true);
 		} else {
-			if( B0  ==  CharacterType.CharacterHGuy ) {
+			if( type  ==  CharacterType.CharacterHGuy ) {
 				svHairHGuy.setEnabled(true);
 			}
 		}

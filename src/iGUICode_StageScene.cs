@@ -31,7 +31,7 @@ public class iGUICode_StageScene : MonoBehaviour
 
 	public virtual void  Start ()
 	{
-		stageSet = stageManager.GetComponent<StageSet>() as StageSet;
+		stageSet = stageManager.GetComponent<StageSet>();
 	}
 
 
