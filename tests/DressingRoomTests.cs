@@ -4,7 +4,7 @@ using iGUI;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the dressing room through the start's DressingRoom scene and typed commands, then the rules it rests on.
+// The dressing room through the start's DressingRoom scene and typed commands, then the rules it rests on.
 public class DressingRoomTests {
 	static GameManager GM => GameManager.getInstance();
 	static DressingRoom Room => Play.Find<DressingRoom>();

@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the stage (StageSet and the stage's parts), through the start's scenes and commands.
+// The stage (StageSet and the stage's parts), through the start's scenes and commands.
 public class StageTests {
 	static StageSet Set => Play.Find<StageSet>();
 	static iGUICode_Set0002GenerationCircleSet Gui => iGUICode_Set0002GenerationCircleSet.getInstance();
