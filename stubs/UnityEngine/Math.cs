@@ -18,7 +18,7 @@ namespace UnityEngine {
 		public static implicit operator Vector3 (Vector2 v) => new Vector3(v.x, v.y, 0);
 		public override bool Equals (object o) => o is Vector2 v && x == v.x && y == v.y;
 		public override int GetHashCode () => (x, y).GetHashCode();
-		public override string ToString () => Mathf.F("({0:F1}, {1:F1})", x, y);
+		public override string ToString () => Mathf.FormatInvariant("({0:F1}, {1:F1})", x, y);
 	}
 
 	public struct Vector3 {
@@ -44,30 +44,30 @@ namespace UnityEngine {
 		public static Vector3 operator / (Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator == (Vector3 a, Vector3 b) => (a - b).sqrMagnitude < Mathf.SameSqr;
 		public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
-		internal Num.Vector3 N => new Num.Vector3(x, y, z);
-		internal static Vector3 U (Num.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
-		public override string ToString () => Mathf.F("({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		internal Num.Vector3 Numerics => new Num.Vector3(x, y, z);
+		internal static Vector3 FromNumerics (Num.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
+		public override string ToString () => Mathf.FormatInvariant("({0:F1}, {1:F1}, {2:F1})", x, y, z);
 	}
 
 	public struct Quaternion {
 		public float x, y, z, w;
 		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
-		Num.Quaternion N => new Num.Quaternion(x, y, z, w);
-		static Quaternion U (Num.Quaternion q) => new Quaternion(q.X, q.Y, q.Z, q.W);
-		public static Quaternion operator * (Quaternion a, Quaternion b) => U(a.N * b.N);
-		public static Vector3 operator * (Quaternion q, Vector3 v) => Vector3.U(Num.Vector3.Transform(v.N, q.N));
-		public static Quaternion Inverse (Quaternion q) => U(Num.Quaternion.Inverse(q.N));
-		public static Quaternion Euler (float x, float y, float z) => U(Num.Quaternion.CreateFromYawPitchRoll(y * Mathf.Deg2Rad, x * Mathf.Deg2Rad, z * Mathf.Deg2Rad));
+		Num.Quaternion Numerics => new Num.Quaternion(x, y, z, w);
+		static Quaternion FromNumerics (Num.Quaternion q) => new Quaternion(q.X, q.Y, q.Z, q.W);
+		public static Quaternion operator * (Quaternion a, Quaternion b) => FromNumerics(a.Numerics * b.Numerics);
+		public static Vector3 operator * (Quaternion q, Vector3 v) => Vector3.FromNumerics(Num.Vector3.Transform(v.Numerics, q.Numerics));
+		public static Quaternion Inverse (Quaternion q) => FromNumerics(Num.Quaternion.Inverse(q.Numerics));
+		public static Quaternion Euler (float x, float y, float z) => FromNumerics(Num.Quaternion.CreateFromYawPitchRoll(y * Mathf.Deg2Rad, x * Mathf.Deg2Rad, z * Mathf.Deg2Rad));
 		public static Quaternion Euler (Vector3 e) => Euler(e.x, e.y, e.z);
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) => U(Num.Quaternion.Normalize(Num.Quaternion.Slerp(a.N, b.N, Mathf.Clamp01(t))));
+		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) => FromNumerics(Num.Quaternion.Normalize(Num.Quaternion.Slerp(a.Numerics, b.Numerics, Mathf.Clamp01(t))));
 		public static Quaternion LookRotation (Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation (Vector3 forward, Vector3 up) {
 			Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized;
 			if (f == Vector3.zero) return identity;
 			if (r == Vector3.zero) r = Vector3.Cross(Mathf.Abs(f.x) < 0.9f ? Vector3.right : Vector3.forward, f).normalized;
 			Vector3 u = Vector3.Cross(f, r);
-			return U(Num.Quaternion.Normalize(Num.Quaternion.CreateFromRotationMatrix(new Num.Matrix4x4(r.x, r.y, r.z, 0, u.x, u.y, u.z, 0, f.x, f.y, f.z, 0, 0, 0, 0, 1))));
+			return FromNumerics(Num.Quaternion.Normalize(Num.Quaternion.CreateFromRotationMatrix(new Num.Matrix4x4(r.x, r.y, r.z, 0, u.x, u.y, u.z, 0, f.x, f.y, f.z, 0, 0, 0, 0, 1))));
 		}
 	}
 
@@ -75,7 +75,7 @@ namespace UnityEngine {
 		public const float PI = MathF.PI, Deg2Rad = PI / 180;
 		// Vectors and colours whose squared difference is below this count as equal (== on Vector3 and Color).
 		internal const float SameSqr = 1e-10f;
-		internal static string F (string format, params object[] args) => string.Format(CultureInfo.InvariantCulture, format, args);
+		internal static string FormatInvariant (string format, params object[] args) => string.Format(CultureInfo.InvariantCulture, format, args);
 		public static float Abs (float f) => Math.Abs(f);
 		public static int Abs (int i) => Math.Abs(i);
 		public static float Min (float a, float b) => a < b ? a : b;
@@ -147,17 +147,17 @@ namespace UnityEngine {
 	public struct Color32 {
 		public byte r, g, b, a;
 		public Color32 (byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		static byte B (float f) => (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255);
-		public static implicit operator Color32 (Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
+		static byte ToByte (float f) => (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255);
+		public static implicit operator Color32 (Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
 		public static implicit operator Color (Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 	}
 
 	public struct Matrix4x4 {
 		Num.Matrix4x4 t;
 		public static Matrix4x4 identity => new Matrix4x4 { t = Num.Matrix4x4.Identity };
-		public static Matrix4x4 TRS (Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { t = Num.Matrix4x4.CreateScale(s.N) * Num.Matrix4x4.CreateFromQuaternion(new Num.Quaternion(q.x, q.y, q.z, q.w)) * Num.Matrix4x4.CreateTranslation(pos.N) };
+		public static Matrix4x4 TRS (Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { t = Num.Matrix4x4.CreateScale(s.Numerics) * Num.Matrix4x4.CreateFromQuaternion(new Num.Quaternion(q.x, q.y, q.z, q.w)) * Num.Matrix4x4.CreateTranslation(pos.Numerics) };
 		public Matrix4x4 inverse { get { Num.Matrix4x4.Invert(t, out Num.Matrix4x4 i); return new Matrix4x4 { t = i }; } }
-		public Vector3 MultiplyPoint3x4 (Vector3 p) => Vector3.U(Num.Vector3.Transform(p.N, t));
+		public Vector3 MultiplyPoint3x4 (Vector3 p) => Vector3.FromNumerics(Num.Vector3.Transform(p.Numerics, t));
 	}
 
 	public struct Ray {

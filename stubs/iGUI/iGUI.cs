@@ -26,11 +26,11 @@ namespace iGUI {
 				return new Rect(r.x + p.left, r.y + p.top, r.width - p.left - p.right, r.height - p.top - p.bottom);
 			}
 		}
-		static float S (float v, float whole) => Math.Abs(v) <= 1 ? v * whole : v;
+		static float ToPixels (float v, float whole) => Math.Abs(v) <= 1 ? v * whole : v;
 		public Rect getAbsoluteRect () {
 			Rect c = containerRect, p = positionAndSize;
-			float h = S(p.height, c.height), w = this is iGUIImage i && i.aspectRatio > 0 ? h * i.aspectRatio : S(p.width, c.width);
-			return new Rect(c.x + S(p.x, c.width - w), c.y + S(p.y, c.height - h), w, h);
+			float h = ToPixels(p.height, c.height), w = this is iGUIImage i && i.aspectRatio > 0 ? h * i.aspectRatio : ToPixels(p.width, c.width);
+			return new Rect(c.x + ToPixels(p.x, c.width - w), c.y + ToPixels(p.y, c.height - h), w, h);
 		}
 		public void setX (float v) { positionAndSize.x = v; }
 		public void setY (float v) { positionAndSize.y = v; }
@@ -125,12 +125,12 @@ namespace iGUI {
 		public float time = 1;
 		public Rect positionAndSize;
 		public override void act (iGUIElement caller) { caller.StartCoroutine(Move(caller)); }
-		static float L (float a, float b, float k) => a + (b - a) * k;
+		static float Lerp (float a, float b, float k) => a + (b - a) * k;
 		IEnumerator Move (iGUIElement e) {
 			Rect a = e.positionAndSize, b = positionAndSize;
 			for (float t = 0; t < time; t += Time.deltaTime) {
 				float k = t / time;
-				e.positionAndSize = new Rect(L(a.x, b.x, k), L(a.y, b.y, k), L(a.width, b.width, k), L(a.height, b.height, k));
+				e.positionAndSize = new Rect(Lerp(a.x, b.x, k), Lerp(a.y, b.y, k), Lerp(a.width, b.width, k), Lerp(a.height, b.height, k));
 				yield return null;
 			}
 			e.positionAndSize = b;
