@@ -118,12 +118,12 @@ listBox1 ListBox container1 0 0 0.1 0.1";
 		Dictionary<string, iGUIElement> elements = new Dictionary<string, iGUIElement> { ["root1"] = rootObject.AddComponent<iGUIRoot>() };
 		iGUICode_DressingRoom code = rootObject.AddComponent<iGUICode_DressingRoom>();
 		foreach (string line in Layout.Split('\n').Where(l => l.Trim().Length > 0)) {
-			string[] w = line.Trim().Split(' ');
-			float[] r = w.Skip(3).Select(float.Parse).ToArray();
-			GameObject go = CharacterRig.Node(w[0], elements[w[2]].transform);
-			iGUIElement e = elements[w[0]] = (iGUIElement)go.AddComponent(typeof(iGUIElement).Assembly.GetType("iGUI.iGUI" + w[1].TrimEnd('-')));
-			e.positionAndSize = new Rect(r[0], r[1], r[2], r[3]);
-			e.enabled = !w[1].EndsWith("-");
+			string[] words = line.Trim().Split(' ');
+			float[] rect = words.Skip(3).Select(float.Parse).ToArray();
+			GameObject go = CharacterRig.Node(words[0], elements[words[2]].transform);
+			iGUIElement e = elements[words[0]] = (iGUIElement)go.AddComponent(typeof(iGUIElement).Assembly.GetType("iGUI.iGUI" + words[1].TrimEnd('-')));
+			e.positionAndSize = new Rect(rect[0], rect[1], rect[2], rect[3]);
+			e.enabled = !words[1].EndsWith("-");
 		}
 		foreach (FieldInfo f in typeof(iGUICode_DressingRoom).GetFields().Where(f => typeof(iGUIElement).IsAssignableFrom(f.FieldType)))
 			f.SetValue(code, elements[f.Name]);

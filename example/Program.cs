@@ -27,34 +27,34 @@ public static class Program {
 		Host.Wait(1);
 	}
 
-	static Vector2 Point (string[] w, int i) { return new Vector2(float.Parse(w[i]), float.Parse(w[i + 1])); }
+	static Vector2 Point (string[] words, int i) { return new Vector2(float.Parse(words[i]), float.Parse(words[i + 1])); }
 
 	// Runs one typed command; false on quit.
 	public static bool Command (string line) {
-		string[] w = line.Trim().Split(' ');
+		string[] words = line.Trim().Split(' ');
 		Console.WriteLine("> " + line.Trim());
-		switch (w[0]) {
+		switch (words[0]) {
 		case "quit": return false;
-		case "wait": Host.Wait(float.Parse(w[1])); return true;
+		case "wait": Host.Wait(float.Parse(words[1])); return true;
 		case "click": {
-			iGUIElement element = Element(w[1]);
-			bool clicked = element is iGUICheckboxGroup group && w.Length > 2 ? group.Click(int.Parse(w[2])) : element != null && element.Click();
-			if (element != null && !clicked) Console.WriteLine("Host: " + w[1] + " is not shown");
+			iGUIElement element = Element(words[1]);
+			bool clicked = element is iGUICheckboxGroup group && words.Length > 2 ? group.Click(int.Parse(words[2])) : element != null && element.Click();
+			if (element != null && !clicked) Console.WriteLine("Host: " + words[1] + " is not shown");
 			break;
 		}
 		case "type":
-			if (Element(w[1]) is iGUITextfield field && !field.Type(string.Join(" ", w.Skip(2)))) Console.WriteLine("Host: " + w[1] + " is not shown");
+			if (Element(words[1]) is iGUITextfield field && !field.Type(string.Join(" ", words.Skip(2)))) Console.WriteLine("Host: " + words[1] + " is not shown");
 			break;
 		case "slide":
-			if (Element(w[1]) is iGUIFloatHorizontalSlider slider && !slider.Slide(float.Parse(w[2]))) Console.WriteLine("Host: " + w[1] + " is not shown");
+			if (Element(words[1]) is iGUIFloatHorizontalSlider slider && !slider.Slide(float.Parse(words[2]))) Console.WriteLine("Host: " + words[1] + " is not shown");
 			break;
 		case "tap":
-			Host.guiClick = new Vector2(Point(w, 1).x, Screen.height - Point(w, 1).y);
-			Host.Send("OnTap", Point(w, 1));
+			Host.guiClick = new Vector2(Point(words, 1).x, Screen.height - Point(words, 1).y);
+			Host.Send("OnTap", Point(words, 1));
 			break;
-		case "doubletap": Host.Send("OnDoubleTap", Point(w, 1)); break;
+		case "doubletap": Host.Send("OnDoubleTap", Point(words, 1)); break;
 		case "drag": {
-			Vector2 from = Point(w, 1), to = Point(w, 3), at = from;
+			Vector2 from = Point(words, 1), to = Point(words, 3), at = from;
 			Host.Send("OnDragBegin", from, from);
 			for (int i = 1; i <= 5; i++) {
 				Vector2 next = Vector2.Lerp(from, to, i / 5f);
@@ -65,9 +65,9 @@ public static class Program {
 			Host.Send("OnDragEnd", to);
 			break;
 		}
-		case "drag2": Host.Send("OnTwoFingerDragMove", Point(w, 1), Point(w, 3)); break;
-		case "pinch": Host.Send("OnPinchMove", Point(w, 1), Point(w, 3), float.Parse(w[5])); break;
-		default: Console.WriteLine("Host: unknown command " + w[0]); return true;
+		case "drag2": Host.Send("OnTwoFingerDragMove", Point(words, 1), Point(words, 3)); break;
+		case "pinch": Host.Send("OnPinchMove", Point(words, 1), Point(words, 3), float.Parse(words[5])); break;
+		default: Console.WriteLine("Host: unknown command " + words[0]); return true;
 		}
 		Host.Wait(0.2f);
 		return true;

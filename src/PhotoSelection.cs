@@ -39,14 +39,14 @@ public class PhotoSelection : MonoBehaviour
 	
 	//Cuts the part of the photo under the mask; GUI rects are y down, texture rows bottom up
 	public virtual void  Snapshot (iGUI.iGUIImage mask, iGUI.iGUIImage photo){
-		Rect m = mask.getAbsoluteRect();
-		Rect p = photo.getAbsoluteRect();
-		float sx = imageTexture.width / p.width;
-		float sy = imageTexture.height / p.height;
-		int x0 = (int)Mathf.Clamp((m.x - p.x) * sx, 0, imageTexture.width - 1);
-		int y0 = (int)Mathf.Clamp((p.yMax - m.yMax) * sy, 0, imageTexture.height - 1);
-		int width = (int)Mathf.Clamp((m.xMax - p.x) * sx, x0 + 1, imageTexture.width) - x0;
-		int height = (int)Mathf.Clamp((p.yMax - m.y) * sy, y0 + 1, imageTexture.height) - y0;
+		Rect maskRect = mask.getAbsoluteRect();
+		Rect photoRect = photo.getAbsoluteRect();
+		float sx = imageTexture.width / photoRect.width;
+		float sy = imageTexture.height / photoRect.height;
+		int x0 = (int)Mathf.Clamp((maskRect.x - photoRect.x) * sx, 0, imageTexture.width - 1);
+		int y0 = (int)Mathf.Clamp((photoRect.yMax - maskRect.yMax) * sy, 0, imageTexture.height - 1);
+		int width = (int)Mathf.Clamp((maskRect.xMax - photoRect.x) * sx, x0 + 1, imageTexture.width) - x0;
+		int height = (int)Mathf.Clamp((photoRect.yMax - maskRect.y) * sy, y0 + 1, imageTexture.height) - y0;
 		snapshotTexture = new Texture2D(width, height, TextureFormat.ARGB32, false);
 		snapshotTexture.SetPixels(0, 0, width, height, imageTexture.GetPixels(x0, y0, width, height, 0), 0);
 		snapshotTexture.Apply(false);
