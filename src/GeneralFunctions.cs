@@ -98,7 +98,7 @@ public class GeneralFunctions : MonoBehaviour
 		Color32[] pixels = image.GetPixels32();
 		int cb = 0, cg = 0, cr=0;
 		int[,,] histogram = new int[nBuckets,nBuckets,nBuckets];
-		int rMax = 0, rMaxc = 0, gMaxc = 0, bMaxc=0;
+		int maxCount = 0, rMaxc = 0, gMaxc = 0, bMaxc=0;
 		for(int i = 0; i < pixels.Length; i++)
 		{
 			var r = pixels[i].r;
@@ -111,13 +111,13 @@ public class GeneralFunctions : MonoBehaviour
 			if(!(applyFilter && (cr==(nBuckets-1) || cg==(nBuckets-1) || cb==(nBuckets-1) || cr==0 || cg==0 || cb==0)))
 				histogram[cr,cg,cb] += 1;
 			
-			if(histogram[cr,cg,cb]>rMax)
+			if(histogram[cr,cg,cb]>maxCount)
 			{
 				rMaxc = cr;
 				gMaxc = cg;
 				bMaxc = cb;
 					
-                rMax = histogram[cr,cg,cb];
+                maxCount = histogram[cr,cg,cb];
 			}
 		}
 			
@@ -152,15 +152,15 @@ public class GeneralFunctions : MonoBehaviour
 	}
 	
 	
-	public IEnumerator VolumeChangeLinear(AudioListener audSource, float VolFinish, float Period, float delayChange)
+	public IEnumerator VolumeChangeLinear(AudioListener audListener, float VolFinish, float Period, float delayChange)
 	{
 		float cumTime = 0;
-		if(audSource == null)	yield break;
+		if(audListener == null)	yield break;
 		yield return new WaitForSeconds(delayChange);
 		float VolStart = AudioListener.volume;
 		while (cumTime <= Period)
 		{
-			if(audSource == null)	yield break;
+			if(audListener == null)	yield break;
 	        AudioListener.volume = VolStart + (VolFinish - VolStart) * (cumTime) * (1.0f / Period);
             cumTime = cumTime + Time.deltaTime;
             yield return null ;
