@@ -1049,7 +1049,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void  SetOutfitNext ()
 	{
-		if (this.listOutfits.Count <= 1 || !Enumerable.Range (0, this.listOutfits.Count).Any (IsOutfitEnabled))
+		if (this.listOutfits.Count <= 1 || !IsAnyOutfitEnabled ())
 			return;
 
 		SetAllOutfitsInActive ();
@@ -1087,7 +1087,7 @@ public class Character : MonoBehaviour
 	
 	public virtual void  SetOutfitPrevious ()
 	{
-		if (this.listOutfits.Count <= 1 || !Enumerable.Range (0, this.listOutfits.Count).Any (IsOutfitEnabled))
+		if (this.listOutfits.Count <= 1 || !IsAnyOutfitEnabled ())
 			return;
 		
 		SetAllOutfitsInActive ();
@@ -1121,6 +1121,11 @@ public class Character : MonoBehaviour
 			//
 			SetOutfitPrevious();
 		}
+	}
+	
+	private bool IsAnyOutfitEnabled ()
+	{
+		return Enumerable.Range (0, this.listOutfits.Count).Any (IsOutfitEnabled);
 	}
 	
 	public virtual bool  IsOutfitEnabled (int idx)
